@@ -1,0 +1,168 @@
+using gdml.Attributes;
+using gdml.IO;
+using System;
+using System.ComponentModel;
+using System.Xml;
+using gdml.Nodes.V02_00;
+using System.ComponentModel.Design.Serialization;
+using gdml.Visitors;
+using System.Runtime.CompilerServices;
+using gdml.Nodes.V03_00;
+
+namespace gdml.Nodes.V01_00
+{
+    /// <summary>
+    /// A V01_00 channel that holds its own Configuration and reads and writes its children by hand
+    /// instead of through the default layout.
+    /// </summary>
+    [Serializable]
+    public class Channel : _Channel, ICustomXML, ICustomXMLRead, ICustomXMLWrite
+    {
+        [GDMLElement(MinOccurrence = 0, MaxOccurrence = 1)]
+        private CtrlConfiguration configuration = default(CtrlConfiguration);
+
+        public Channel () : base()
+        {
+            Configuration = null;
+        }
+
+        public override object Clone()
+        {
+            var c = (Channel)base.Clone();
+            {
+                // Uses the field and not the getter, so cloning does not create a configuration
+                // that was absent.
+                c.Configuration = SafeClone<CtrlConfiguration>(configuration);
+            }
+            return c;
+        }
+
+        public override GdmlVersion GdmlVersion
+        {
+            get { return GdmlVersion.V01_00; }
+        }
+
+        internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
+        {
+            var c = node as Channel;
+            {
+                Configuration = Convert<CtrlConfiguration>(useVersion, c.Configuration);
+            }
+            base.FillMembersFrom(node, useVersion);
+        }
+        public override void Accept(VisitorBase v)
+        {
+            v.VisitChannel(this);
+        }
+
+        public override void VisitChildren(VisitorBase v)
+        {
+            base.VisitChildren(v);
+            // Visits through Visit_CtrlConfiguration directly instead of Accept. The field is
+            // tested so visiting never creates a configuration.
+            if (configuration != null) v.Visit_CtrlConfiguration(configuration);
+        }
+
+        public CtrlConfiguration Configuration
+        {
+            get
+            {
+                // Reading the property creates an empty configuration the first time, so
+                // afterwards it is never null and the write step will output it.
+                if (configuration == null) configuration = new CtrlConfiguration();
+                return configuration;
+            }
+            set { SetElement<CtrlConfiguration>(ref configuration, value); }
+        }
+
+        public void ReadNode(XmlElement xmlElement, GdmlLoader gdmlLoader)
+        {
+            // Reading by hand only happens when a ReadDefault handler is attached; without one
+            // this method returns at once and nothing is loaded.
+            if (ReadDefaultListeners == null) return;
+            foreach (XmlElement e in xmlElement.SelectNodes("Component"))
+            {
+                Components.Add(gdmlLoader.ReadNode(e, null, typeof(Component)) as Component);
+            }
+            foreach (XmlElement e in xmlElement.SelectNodes("KinematicsDefinition"))
+            {
+                KinematicsDefinitions.Add(gdmlLoader.ReadNode(e, null, typeof(KinematicsDefinition)) as KinematicsDefinition);
+            }
+            const string react_KinematicsPosition_xml = "KinematicsPosition"; var react_KinematicsPosition_value = xmlElement.SelectSingleNode(react_KinematicsPosition_xml) as XmlElement;
+            if (react_KinematicsPosition_value != null)
+            {
+                InitialKinematics = null;
+                const string react_InitialKinematics_xml = "InitialKinematics"; var react_InitialKinematics_value = react_KinematicsPosition_value.SelectSingleNode(react_InitialKinematics_xml) as XmlElement;
+                if (react_InitialKinematics_value != null)
+                {
+                    // If PreferedKinematics also exists, the next block overwrites this value, so
+                    // the preferred position wins.
+                    InitialKinematics = gdmlLoader.ReadNode(react_InitialKinematics_value, null, typeof(_InitialKinematics)) as _InitialKinematics;
+                }
+                const string react_PreferedKinematics_xml = "PreferedKinematics"; var react_PreferedKinematics_value = react_KinematicsPosition_value.SelectSingleNode(react_PreferedKinematics_xml) as XmlElement;
+                if (react_PreferedKinematics_value != null)
+                {
+                    InitialKinematics = gdmlLoader.ReadNode(react_PreferedKinematics_value, null, typeof(_InitialKinematics)) as _InitialKinematics;
+                }
+            }
+            const string react_Configuration_xml = "Configuration"; var react_Configuration_value = xmlElement.SelectSingleNode(react_Configuration_xml) as XmlElement;
+            if (react_Configuration_value != null)
+            {
+                // Assigns the field directly and skips the SetElement bookkeeping that the
+                // Configuration setter runs.
+                configuration = gdmlLoader.ReadNode(react_Configuration_value, null, typeof(CtrlConfiguration)) as CtrlConfiguration;
+            }
+        }
+
+        private EventHandler<ReadDefaultEventArgs> ReadDefaultListeners;
+        public event EventHandler<ReadDefaultEventArgs> ReadDefault
+        {
+            add { ReadDefaultListeners += value; }
+            remove { ReadDefaultListeners -= value; }
+        }
+
+        public void WriteNode(XmlWriter xmlWriter, GdmlSaver gdmlSaver)
+        {
+            // Components, kinematics definitions, position and configuration are all written
+            // inside one wrapper "Components" element. The reader looks for them as direct
+            // children of the channel element.
+            xmlWriter.WriteStartElement("Components");
+            foreach (Component e in Components)
+            {
+                gdmlSaver.WriteNode(e, null, xmlWriter);
+            }
+            foreach (KinematicsDefinition e in KinematicsDefinitions)
+            {
+                gdmlSaver.WriteNode(e, null, xmlWriter);
+            }
+            if (InitialKinematics != null)
+            {
+                // Whichever initial-kinematics node is set is written inside a
+                // "KinematicsPosition" wrapper, to match what the reader expects.
+                xmlWriter.WriteStartElement("KinematicsPosition");
+                gdmlSaver.WriteNode(InitialKinematics, null, xmlWriter);
+                xmlWriter.WriteEndElement();
+            }
+            // The field is tested first because the getter would otherwise create and write an
+            // empty configuration.
+            if (configuration != null)
+            {
+                gdmlSaver.WriteNode(Configuration, null, xmlWriter);
+            }
+            xmlWriter.WriteEndElement();
+        }
+
+        private EventHandler<WriteDefaultEventArgs> WriteDefaultListeners;
+        public event EventHandler<WriteDefaultEventArgs> WriteDefault
+        {
+            add { WriteDefaultListeners += value; }
+            remove { WriteDefaultListeners -= value; }
+        }
+
+        protected void OnWriteDefault(XmlWriter xmlWriter, GdmlSaver gdmlSaver)
+        {
+            EventHandler<WriteDefaultEventArgs> handler = WriteDefaultListeners;
+            if (handler != null) handler(this, new WriteDefaultEventArgs(xmlWriter, gdmlSaver));
+        }
+    }
+}

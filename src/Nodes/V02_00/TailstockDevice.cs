@@ -1,0 +1,38 @@
+namespace gdml.Nodes.V02_00
+{
+    using gdml.Attributes;
+    using gdml.IO;
+    using gdml.Models;
+    using gdml.Networking;
+    using gdml.Nodes.V01_00;
+    using gdml.Utils;
+    using gdml.Visitors;
+    using System;
+    using System.Drawing.Design;
+    using System.Xml.Serialization;
+    using BinarySpaces.SimNCApiBasics;
+    using BinarySpaces.SimNCControllerApi;
+
+    /// <summary>
+    /// Tailstock component that adds nothing beyond _Component except its type and visitor entry.
+    /// </summary>
+    [Serializable]
+    public class TailstockDevice: _Component
+    {
+        public TailstockDevice()
+        {
+        }
+
+        public override GdmlVersion GdmlVersion => GdmlVersion.V02_00;
+        /// <summary>
+        /// The component type is fixed to tailstock for every instance.
+        /// </summary>
+        public override EMachineComponentType ComponentType => EMachineComponentType.eTailstock;
+
+        /// <summary>
+        /// Adds itself to a visitor.
+        /// </summary>
+        /// <param name="v">The visitor.</param>
+        public override void Accept(VisitorBase v) => v.VisitTailstockDevice(this);
+    }
+}
