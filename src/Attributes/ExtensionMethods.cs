@@ -115,6 +115,10 @@ namespace gdml.Attributes
 					return Enum.Parse(targetType, str);
 			}
 
+			// Numbers, dates and the other convertible values are read with the invariant culture.
+			if (typeof(IConvertible).IsAssignableFrom(targetType))
+				return Convert.ChangeType(str, targetType, System.Globalization.CultureInfo.InvariantCulture);
+
 			throw new FormatException("Don't know how to convert type '" + targetType.ToString() + "' from xml.");
 		}
 
@@ -197,6 +201,9 @@ namespace gdml.Attributes
 			}
 			if (mi != null)
 				return mi.Invoke(obj, new object[] { System.Globalization.CultureInfo.InvariantCulture }) as string;
+			// Numbers and dates are printed with the field's format and the invariant culture.
+			if (obj is IFormattable formattable)
+				return formattable.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
 			return obj.ToString();
 		}
 	}

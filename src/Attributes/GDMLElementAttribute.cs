@@ -143,8 +143,24 @@ namespace gdml.Attributes
 			MaxOcc = maxOcc;
 		}
 
-		public uint MinOcc { get; }
-		public uint MaxOcc { get; }
+		/// <summary>
+		/// One optional occurrence, unless the named bounds below say otherwise.
+		/// </summary>
+		public GDMLElementAttribute()
+			: this(0, 1)
+		{ }
+
+		public uint MinOcc { get; set; }
+		public uint MaxOcc { get; set; }
+		/// <summary>
+		/// The other names under which the node classes give the bounds.
+		/// </summary>
+		public uint Min { get => MinOcc; set => MinOcc = value; }
+		public uint Max { get => MaxOcc; set => MaxOcc = value; }
+		public uint MinOccurrence { get => MinOcc; set => MinOcc = value; }
+		public uint MaxOccurrence { get => MaxOcc; set => MaxOcc = value; }
+		public uint MinOccurs { get => MinOcc; set => MinOcc = value; }
+		public uint MaxOccurs { get => MaxOcc; set => MaxOcc = value; }
 		/// <summary>
 		/// Order sets the position among the sibling elements.
 		/// </summary>

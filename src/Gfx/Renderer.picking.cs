@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BinarySpaces.OpenGL.Native;
 
 namespace gdml.Gfx
 {

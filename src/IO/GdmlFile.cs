@@ -10,7 +10,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Schema;
-using BrateTor.SimNCApiBasics;
+using BinarySpaces.SimNCApiBasics;
 using ICSharpCode.SharpZipLib.BZip2;
 using ICSharpCode.SharpZipLib.Zip;
 using gdml.Nodes;

@@ -439,9 +439,9 @@ namespace gdml.IO
 					byte[] originalXml = findKeyNode.FoundNode.OriginalXml;
 					// Only machine definitions get their overrides merged into the original text.
 					// Other protected nodes are copied byte for byte.
-					if (findKeyNode.FoundNode is MachineDefinition)
+					if (findKeyNode.FoundNode is V01_00.MachineDefinition)
 					{
-						UpdateOverridesAndSaveToStream(originalXml, GDML as V02_00.GDML, (MachineDefinition)findKeyNode.FoundNode, output);
+						UpdateOverridesAndSaveToStream(originalXml, GDML as V02_00.GDML, (V01_00.MachineDefinition)findKeyNode.FoundNode, output);
 					}
 					else
 					{
@@ -462,7 +462,7 @@ namespace gdml.IO
 		/// override entries from the original text are loaded first, then replaced or removed per
 		/// property, so entries not touched here survive.
 		/// </summary>
-		private void UpdateOverridesAndSaveToStream(byte[] originalXml, V02_00.GDML GDML, MachineDefinition machineDefinition, Stream output)
+		private void UpdateOverridesAndSaveToStream(byte[] originalXml, V02_00.GDML GDML, V01_00.MachineDefinition machineDefinition, Stream output)
 		{
 			Dictionary<String, String> mergeMap = new Dictionary<String, String>();
 			XDocument xmlDocument = XDocument.Parse(UTF8Encoding.UTF8.GetString(originalXml));

@@ -2433,6 +2433,24 @@ namespace gdml.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string: the file extension of packed documents.
+        /// </summary>
+        public static string PackedGdmlExtension {
+            get {
+                return ResourceManager.GetString("PackedGdmlExtension", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string: the file extension of plain documents.
+        /// </summary>
+        public static string BasicGdmlExtension {
+            get {
+                return ResourceManager.GetString("BasicGdmlExtension", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string.
         /// </summary>
         public static string PropEmpty {

@@ -6,7 +6,6 @@ using gdml.Nodes.V02_00;
 using System.ComponentModel.Design.Serialization;
 using gdml.Visitors;
 using System.Runtime.CompilerServices;
-using gdml.Nodes.V03_00;
 
 namespace gdml.Nodes.V01_00
 {

@@ -7,7 +7,6 @@ using System.ComponentModel.Design.Serialization;
 using System.Xml.Linq;
 using gdml.Visitors;
 using System.Runtime.CompilerServices;
-using gdml.Nodes.V03_00;
 
 namespace gdml.Nodes.V01_00
 {

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using System.Reflection;
-using WEF;
 using gdml.Attributes;
 using gdml.IO;
 using NET=System.Diagnostics;
@@ -16,7 +15,7 @@ namespace gdml.Nodes.V01_00
 	/// This section describes the GDML object <see cref="gdml.ComponentReference">ComponentReference</see>.
 	/// </remarks>
 	[Serializable]
-	public class ComponentReference : _Node, gdml.IO.ICustomXMLWrite, IUniqueId
+	public class ComponentReference : _Node, _ChildNode, gdml.IO.ICustomXMLWrite, IUniqueId
 	{
 
 		/// <summary>

@@ -2,7 +2,6 @@ using System;
 using BinarySpaces.SimNCApiBasics;
 using gdml.Attributes;
 using gdml.IO;
-using B=BinarySpaces.SimNCControllerApiGfx;
 using gdml.Visitors;
 
 namespace gdml.Nodes.V01_00

@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.Design.Serialization;
 using gdml.Visitors;
 using System.Runtime.CompilerServices;
-using gdml.Nodes.V03_00;
 
 namespace gdml.Nodes.V01_00
 {

@@ -3,7 +3,6 @@ using gdml;
 using gdml.IO;
 using BinarySpaces.SimNCApiBasics;
 using gdml.Attributes;
-using BinarySpaces.SimNCController;
 using BinarySpaces.SimNCControllerApi;
 
 namespace gdml.Nodes.V01_00 {

@@ -8,7 +8,7 @@ namespace gdml.Nodes.V01_00
         /// That means that this node and its contents won't be displayed in 3D. The only excpetion is the IDFacebox.
         /// </summary>
 	[Serializable]
-	public class CutterShape : _CutterShape
+	public class CutterShape : _CutterShape, _ChildNode
 	{		
 		/// <summary>
 		/// default constructor

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml;
 using System.Linq;
-using WEF;
 using BinarySpaces.SimNCCoreApi;
 using gdml.Attributes;
 using gdml.IO;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.ObjectModel;
-using WEF;
 using gdml.Attributes;
 using gdml.IO;
 
@@ -14,7 +13,7 @@ namespace gdml.Nodes.V01_00
 	/// This section describes the GDML object <see cref="gdml.FixtureAdapter">FixtureAdapter</see>.
 	/// </remarks>
 	[Serializable]
-	public class FixtureAdapter : _Node, ITransformable
+	public class FixtureAdapter : _Node, _ChildNode, ITransformable
 	{
 		/// <summary>
 		/// A list of possible mountings of this adapter.

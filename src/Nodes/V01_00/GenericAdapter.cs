@@ -4,7 +4,6 @@ using gdml.IO;
 using BinarySpaces.SimNCApiBasics;
 using System.ComponentModel;
 using gdml.Attributes;
-using BinarySpaces.SimNCController;
 using BinarySpaces.SimNCControllerApi;
 
 namespace gdml.Nodes.V01_00 {

@@ -10,7 +10,7 @@ namespace gdml.Nodes.V01_00
 	/// v01_00 version of a holder.
 	/// </summary>
 	[Serializable]
-	public class Holder : _Group
+	public class Holder : _Group, _ChildNode
 	                    , _Holder
   {
 		/// <summary>

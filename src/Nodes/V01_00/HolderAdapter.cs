@@ -11,7 +11,7 @@ namespace gdml.Nodes.V01_00
 	/// v01_00 version HolderAdapter.
 	/// </summary>
 	[Serializable]
-	public class HolderAdapter : _Node
+	public class HolderAdapter : _Node, _ChildNode
 															, ITransformable
   {
 		/// <summary>

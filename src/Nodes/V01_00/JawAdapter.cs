@@ -11,7 +11,7 @@ namespace gdml.Nodes.V01_00
 	/// v01_00 version JawAdapter.
 	/// </summary>
 	[Serializable]
-	public class JawAdapter : _Node
+	public class JawAdapter : _Node, _ChildNode
 														, ITransformable
   {
 		/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using gdml.Attributes;
 
 namespace gdml.Nodes.V01_00
 {

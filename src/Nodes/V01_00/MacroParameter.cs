@@ -1,4 +1,5 @@
 using System;
+using gdml.Attributes;
 using System.ComponentModel;
 
 namespace gdml.Nodes.V01_00

@@ -22,7 +22,7 @@ namespace gdml.Nodes.V01_00
     gdml.Nodes._ChildNode,
     ICloneable,
     IAccepting,
-    gdml.Nodes._GeometryNodes,
+    gdml.Nodes.V01_00._GeometryNodes,
     gdml.Nodes._Fixture,
     gdml.Nodes._Holder,
     gdml.Nodes._Jaw,
@@ -180,7 +180,7 @@ namespace gdml.Nodes.V01_00
         for (int index = 0; index < this.iMacro.Parameters.Count; ++index)
         {
           MacroParameter macroParameter = new MacroParameter(this.iMacro, index);
-          if (xmlElement.SelectSingleNode("./" + gdml.Nodes.MacroParameter.NodeName + "[@parameterName = '" + this.iMacro.Parameters[index].Identifier + "']") is XmlElement xmlElement1)
+          if (xmlElement.SelectSingleNode("./" + __Node.GetXmlElementName(typeof(MacroParameter)) + "[@parameterName = '" + this.iMacro.Parameters[index].Identifier + "']") is XmlElement xmlElement1)
           {
             string attribute = xmlElement1.GetAttribute("value");
             TypeConverter converter = TypeDescriptor.GetConverter(this.iMacro.Parameters[index].ParameterType);
@@ -193,7 +193,7 @@ namespace gdml.Nodes.V01_00
       }
       else
       {
-        foreach (XmlElement selectNode in xmlElement.SelectNodes("./" + gdml.Nodes.MacroParameter.NodeName))
+        foreach (XmlElement selectNode in xmlElement.SelectNodes("./" + __Node.GetXmlElementName(typeof(MacroParameter))))
         {
           MacroParameter node = new MacroParameter(selectNode.GetAttribute("parameterName"), selectNode.GetAttribute("value"));
           this.macroParameters.Add(node);
@@ -224,7 +224,7 @@ namespace gdml.Nodes.V01_00
     {
       if (!gdmlSaver.IsExporting)
       {
-        xmlWriter.WriteStartElement(MacroReference.NodeName);
+        xmlWriter.WriteStartElement(__Node.GetXmlElementName(typeof(MacroReference)));
         xmlWriter.WriteAttributeString("macroName", this.macroName.ToXml());
         xmlWriter.WriteAttributeString("macroVersion", this.macroVersion.ToXml("{ 0 : ##0.00 }"));
         foreach (MacroParameter macroParameter1 in this.macroParameters)
@@ -237,7 +237,7 @@ namespace gdml.Nodes.V01_00
             TypeConverter converter = TypeDescriptor.GetConverter(this.iMacro.Parameters[macroParameter.Index].ParameterType);
             macroParameter.ValueString = converter.ConvertToInvariantString(this.iMacro.Parameters[macroParameter.Index].Value);
           }
-          xmlWriter.WriteStartElement(gdml.Nodes.MacroParameter.NodeName);
+          xmlWriter.WriteStartElement(__Node.GetXmlElementName(typeof(MacroParameter)));
           xmlWriter.WriteAttributeString("parameterName", macroParameter.ParameterName.ToXml());
           xmlWriter.WriteAttributeString("value", macroParameter.ValueString);
           xmlWriter.WriteEndElement();

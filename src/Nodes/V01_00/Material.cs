@@ -1,4 +1,5 @@
 using System;
+using gdml.Attributes;
 using System.Drawing;
 using System.ComponentModel;
 

@@ -4,6 +4,7 @@ using System.Drawing.Design;
 using BinarySpaces.SimNCApiBasics;
 using gdml.Design;
 using gdml.Attributes;
+using gdml.IO;
 
 namespace gdml.Nodes.V01_00 {
   /// <summary>

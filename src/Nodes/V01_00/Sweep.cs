@@ -8,7 +8,7 @@ using gdml;
 using gdml.Attributes;
 using gdml.IO;
 using gdml.Visitors;
-using A=BinarySpaces.SimNCApiBasics;
+using BinarySpaces.SimNCApiBasics;
 
 namespace gdml.Nodes.V01_00
 {
@@ -19,8 +19,8 @@ namespace gdml.Nodes.V01_00
     public class Sweep
         : _GeometryBase
     {
-        [GDMLAttribute( typeof( A.SVector3), "0.0 0.0 10.0")]
-        private A.SVector3 sweepVector;
+        [GDMLAttribute( typeof( SVector3), "0.0 0.0 10.0")]
+        private SVector3 sweepVector;
         [GDMLElement(0, uint.MaxValue)]
         private ObservableCollection<_Profile> profiles;
         
@@ -30,7 +30,7 @@ namespace gdml.Nodes.V01_00
             this.Profiles = new ObservableCollection<_Profile>();
             // This equals the declared default "0.0 0.0 10.0", so an unchanged vector counts as
             // the default.
-            this.sweepVector = new A.SVector3( 0, 0, 10);
+            this.sweepVector = new SVector3( 0, 0, 10);
         }
 
         public override object Clone()
@@ -84,8 +84,8 @@ namespace gdml.Nodes.V01_00
             }
         }
 
-        [DefaultValue( typeof( A.SVector3), "0.0 0.0 10.0")]
-        public A.SVector3 SweepVector
+        [DefaultValue( typeof( SVector3), "0.0 0.0 10.0")]
+        public SVector3 SweepVector
         { 
             get { return this.sweepVector; }
             set 

@@ -6,7 +6,6 @@ using gdml.Attributes;
 using gdml.IO;
 using gdml.Visitors;
 using A=BinarySpaces.SimNCApiBasics;
-using B=BinarySpaces.SimNCControllerApiGfx;
 using S=System;
 
 namespace gdml.Nodes.V01_00

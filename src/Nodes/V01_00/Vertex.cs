@@ -5,7 +5,6 @@ using gdml;
 using gdml.Attributes;
 using gdml.Visitors;
 using gdml.IO;
-using A=BinarySpaces.SimNCApiBasics;
 
 
 namespace gdml.Nodes.V01_00
@@ -17,13 +16,13 @@ namespace gdml.Nodes.V01_00
     public class Vertex : __Node
     {
         [GDMLInnerText]
-        private A.SVector3 coordinates;
+        private SVector3 coordinates;
 
         public Vertex()
             : base()
         {
             // A new vertex starts at the origin.
-            coordinates = new A.SVector3( 0.0, 0.0, 0.0);
+            coordinates = new SVector3( 0.0, 0.0, 0.0);
         }
 
         public override object Clone()
@@ -59,7 +58,7 @@ namespace gdml.Nodes.V01_00
         /// <summary>
         /// The setter stores any value and does not check the range of the coordinates.
         /// </summary>
-        public A.SVector3 Coordinates
+        public SVector3 Coordinates
         { 
             get { return this.coordinates; }
             set { this.coordinates = value; }

@@ -1,5 +1,5 @@
 using System;
-using BrateTor.SimNCApiBasics;
+using BinarySpaces.SimNCApiBasics;
 using gdml.Visitors;
 using gdml.Attributes;
 using gdml.IO;

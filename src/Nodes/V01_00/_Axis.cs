@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BrateTor.SimNCApiBasics;
+using BinarySpaces.SimNCApiBasics;
 using System.Xml;
 using gdml.IO;
 using gdml.Attributes;

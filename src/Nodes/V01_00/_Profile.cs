@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using gdml.IO;
 using gdml.Attributes;
 using gdml.Visitors;
-using BrateTor.SimNCApiBasics;
+using BinarySpaces.SimNCApiBasics;
 using System.ComponentModel;
 
 namespace gdml.Nodes.V01_00

@@ -1,12 +1,9 @@
 using System;
 using gdml;
 using System.Windows.Forms;
-using BinarySpaces.OpenGL.Graphics;
-using BinarySpaces.OpenGL.ImRoDeS.Input3D;
 using gdml.Attributes;
 using gdml.Nodes;
 using gdml.Nodes.V01_00;
-using gdml.Model;
 using gdml.Visitors;
 
 namespace gdml.Nodes.V01_00

@@ -1,6 +1,5 @@
 using BinarySpaces.SimNCApiBasics;
 using gdml.Attributes;
-using gdml.Helpers;
 using gdml.IO;
 using gdml.Visitors;
 using System.ComponentModel;

@@ -4,9 +4,6 @@ namespace gdml.Nodes.V02_00
     using BinarySpaces.SimNCApiBasics;
     using BinarySpaces.SimNCControllerApi;
     using gdml.Attributes;
-    using gdml.Models;
-    using gdml.Networking;
-    using gdml.Utils;
     using gdml.Visitors;
     using gdml.IO;
 

@@ -1,7 +1,6 @@
 namespace gdml.Nodes.V02_00
 {
     using gdml.Attributes;
-    using gdml.Dialogs.Views;
     using gdml.IO;
     using gdml.Nodes.V01_00;
     using gdml.Visitors;
@@ -25,7 +24,7 @@ namespace gdml.Nodes.V02_00
         {
             // Each new system gets a unique uppercase name based on a GUID, so it is never empty,
             // as the setter requires.
-            this.coordinateSystemName = Guid.NewGuid().ToString(SR.bn(27458)).ToUpperInvariant();
+            this.coordinateSystemName = Guid.NewGuid().ToString(A.g.bn(27458)).ToUpperInvariant();
             this.nodeName = "";
             this.includeNode = true;
         }
@@ -85,7 +84,7 @@ namespace gdml.Nodes.V02_00
                 // name.
                 if (string.IsNullOrEmpty(value))
                 {
-                    throw new ArgumentException(SR.bn(13949));
+                    throw new ArgumentException(A.g.bn(13949));
                 }
                 this.coordinateSystemName = value;
             }

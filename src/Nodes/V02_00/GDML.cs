@@ -6,9 +6,6 @@ namespace gdml.Nodes.V02_00
     using System.Xml.Serialization;
     using BinarySpaces.SimNCApiBasics;
     using gdml.Attributes;
-    using gdml.Models;
-    using gdml.Networking;
-    using gdml.Utils;
     using gdml.Visitors;
     using gdml.IO;
 
@@ -17,7 +14,7 @@ namespace gdml.Nodes.V02_00
     /// where the license provider rejects it.
     /// </summary>
     [Serializable]
-    [LicenseProvider(typeof(GdmlLicenseProvider))]
+    [LicenseProvider(typeof(LicenseProviderEnterprise))]
     public class GDML: __Node, IDisposable
     {
         /// <summary>

@@ -4,9 +4,6 @@ namespace gdml.Nodes.V02_00
     using System.IO;
     using BinarySpaces.SimNCApiBasics;
     using gdml.Attributes;
-    using gdml.Models;
-    using gdml.Networking;
-    using gdml.Utils;
     using gdml.Visitors;
     using gdml.IO;
 

@@ -5,9 +5,6 @@ namespace gdml.Nodes.V02_00
     using System.Xml.Serialization;
     using BinarySpaces.SimNCApiBasics;
     using gdml.Attributes;
-    using gdml.Models;
-    using gdml.Networking;
-    using gdml.Utils;
     using gdml.Visitors;
     using gdml.IO;
 

@@ -2,10 +2,7 @@ namespace gdml.Nodes.V02_00
 {
     using gdml.Attributes;
     using gdml.IO;
-    using gdml.Models;
-    using gdml.Networking;
     using gdml.Nodes.V01_00;
-    using gdml.Utils;
     using gdml.Visitors;
     using System;
     using System.Drawing.Design;

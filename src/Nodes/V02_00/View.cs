@@ -6,9 +6,6 @@ namespace gdml.Nodes.V02_00
     using System.Text;
     using BinarySpaces.SimNCApiBasics;
     using gdml.Attributes;
-    using gdml.Models;
-    using gdml.Networking;
-    using gdml.Utils;
     using gdml.Visitors;
     using gdml.IO;
 

@@ -39,7 +39,7 @@ namespace gdml.Nodes.V02_00
 
         public override BinarySpaces.SimNCControllerApi.EMachineComponentType ComponentType
         {
-            get { return BinarySpaces.SimNCControllerApi.EMachineComponentType.WORKPIECE; }
+            get { return BinarySpaces.SimNCControllerApi.EMachineComponentType.Workpiece; }
         }
 
         public override void Accept( VisitorBase v )

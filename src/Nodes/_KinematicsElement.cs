@@ -1,0 +1,9 @@
+namespace gdml.Nodes
+{
+	/// <summary>
+	/// An element of a kinematics definition.
+	/// </summary>
+	public interface _KinematicsElement : System.ICloneable, IAccepting
+	{
+	}
+}
