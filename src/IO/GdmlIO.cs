@@ -32,7 +32,7 @@ namespace gdml.IO
             this.version = version;
             // The root type is found by name, so every GdmlVersion value needs a matching
             // gdml.Nodes.V<version>.GDML class in this assembly.
-            rootType = Type.GetType(string.Format("gdml.Nodes.V{0}.GDML", version.ToString()));
+            rootType = Type.GetType(string.Format("gdml.Nodes.{0}.GDML", version.ToString()));
             if (rootType == null)
                 throw new GdmlException(string.Format(Properties.Resources.EX_InvalidVersion, version));
         }

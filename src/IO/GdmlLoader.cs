@@ -37,7 +37,7 @@ namespace gdml.IO
             // newest version first, down to the requested version.
             var vers = new List<GdmlVersion>((GdmlVersion[])Enum.GetValues(typeof(GdmlVersion)));
             vers.Sort(); vers.Reverse();
-            foreach (var v in vers) if (v <= version) namespaceStack.Add("gdml.Nodes.V" + v.ToString());
+            foreach (var v in vers) if (v <= version) namespaceStack.Add("gdml.Nodes." + v.ToString());
             namespaceStack.Add("gdml.Nodes.S");
             
             // Document and namespace manager share one name table, so prefixed XPath queries

@@ -1,0 +1,79 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using gdml.Nodes;
+using gdml.Nodes.V01_00;
+using Xunit;
+
+namespace gdml.Tests
+{
+	/// <summary>
+	/// J3: nodes built and edited through their constructors and setters; J9: the document roots.
+	/// </summary>
+	public class NodeTests
+	{
+		[Fact]
+		public void SettersKeepTheirRules()
+		{
+			var cube = new Cube();
+			cube.SizeX = 5;
+			Assert.Throws<ArgumentOutOfRangeException>(() => cube.SizeX = 0);
+			Assert.Equal(5, cube.SizeX);
+
+			// A false flag leaves the bound out, a true one takes it in; listed values also pass.
+			var adapter = new GenericAdapter();
+			adapter.FirstIndex = 0;
+			Assert.Throws<ArgumentOutOfRangeException>(() => adapter.Increment = 0);
+			var cone = new Cone();
+			cone.TopRadius = 0.0;
+			Assert.Throws<ArgumentOutOfRangeException>(() => cone.TopRadius = 0.000001);
+
+			var node = new Shape();
+			node.DetailLevel = 255;
+			Assert.Equal((byte)255, node.DetailLevel);
+
+			var component = new MachineComponent();
+			component.Id = "spindle_1";
+			Assert.Throws<ArgumentException>(() => component.Id = "1 spindle");
+			Assert.Equal("spindle_1", component.Id);
+
+			// The rejection of '<' in names says why through the hidden messages.
+			Assert.ThrowsAny<Exception>(() => node.NodeName = "a<b");
+			Assert.Null(node.NodeName);
+		}
+
+		[Fact]
+		public void ClonesAreDeepAndChildrenKnowTheirParent()
+		{
+			var definition = new MachineDefinition();
+			var axis = new LinearAxis { NodeName = "X" };
+			definition.Machine.Child = axis;
+			definition.Add("vendor", "ACME");
+			axis.Children.Add(new Shape { NodeName = "Table" });
+
+			Assert.Same(definition, definition.Machine.Parent);
+			Assert.Same(axis, ((__Node)axis.Children[0]).Parent);
+			Assert.Equal("X/Table", ((__Node)axis.Children[0]).FullNodeName);
+
+			var clone = (MachineDefinition)definition.Clone();
+			var clonedAxis = (LinearAxis)clone.Machine.Child;
+			Assert.NotSame(axis, clonedAxis);
+			Assert.NotEqual(axis.NodeID, clonedAxis.NodeID);
+			Assert.Same(clone.Machine, clonedAxis.Parent);
+			Assert.NotSame(axis.Children[0], clonedAxis.Children[0]);
+			Assert.Equal("ACME", clone["vendor"]);
+
+			clone["vendor"] = "other";
+			clonedAxis.NodeName = "Y";
+			Assert.Equal("ACME", definition["vendor"]);
+			Assert.Equal("X", axis.NodeName);
+		}
+
+		[Fact]
+		public void BothDocumentRootsAreRefusedALicence()
+		{
+			Assert.Throws<LicenseException>(() => new gdml.Nodes.V01_00.GDML());
+			Assert.Throws<LicenseException>(() => new gdml.Nodes.V02_00.GDML());
+		}
+	}
+}
