@@ -312,7 +312,7 @@ namespace gdml.IO
 			gdmlDocument.Schemas.XmlResolver = new GdmlResolver();
 
 			// we now have a valid gdml version understood by this application and load the correct schema.
-			string schemaName = $"GeometryData_V{version}";
+			string schemaName = $"GeometryData_{version}";
 
 			AddSchema(gdmlDocument, null, schemaName);
 
@@ -718,6 +718,9 @@ namespace gdml.IO
 			// must be an existing zip file, and the rest of the path is looked up inside it using
 			// '/' separators.
 			string[] components = path.Split(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
+			// An absolute path keeps its leading separator, or it would be tested as relative.
+			if(components.Length > 0 && path.StartsWith(Path.DirectorySeparatorChar.ToString()))
+				components[0] = Path.DirectorySeparatorChar + components[0];
 
 			for(int n = 0; n < components.Length; n++) {
 				string dir = string.Join(Path.DirectorySeparatorChar.ToString(), components.Take(n + 1));
@@ -730,9 +733,9 @@ namespace gdml.IO
 							using(BinaryReader br = new BinaryReader(fs)) {
 								uint magic = br.ReadUInt32();
 
-								// not a PK zip archive
+								// not a PK zip archive: it exists when it is the resource itself
 								if(magic != 0x04034b50) {
-									return false;
+									return n == components.Length - 1;
 								}
 
 								// a PK archive

@@ -68,6 +68,9 @@ namespace gdml.IO
             // RemoveEmptyEntries folds doubled separators, so rebuilt prefixes always use single
             // backslashes.
             string[] parts = _originalPath.Split(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
+            // An absolute path keeps its leading separator, or it would be tested as relative.
+            if (!isUNC && parts.Length > 0 && fileName.StartsWith(Path.DirectorySeparatorChar.ToString()))
+                parts[0] = Path.DirectorySeparatorChar + parts[0];
 
             int i = 0;
             if (isUNC)
