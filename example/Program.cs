@@ -7,8 +7,8 @@ using gdml.Visitors;
 namespace gdml.Example
 {
 	/// <summary>
-	/// Reads a GDML document's key node, prints its tree, writes it back, then shows how loading
-	/// the whole document ends.
+	/// Reads a GDML document's key node (converting a version 1.0 one to 2.0), prints its tree,
+	/// writes it back, then shows how loading the whole document ends.
 	/// </summary>
 	public static class Program
 	{
@@ -24,8 +24,14 @@ namespace gdml.Example
 			}
 			Console.WriteLine("Document version: " + version);
 
-			var keyElement = (XmlElement)doc.SelectSingleNode("/gdml/Content/*[not(self::GdmlInfo)]");
+			var keyElement = (XmlElement)doc.SelectSingleNode("/gdml/Content/*[not(self::GdmlInfo)] | /gdml/MachineDefinition");
 			__Node keyNode = new GdmlLoader(version).ReadNode(keyElement, null, typeof(__Node));
+			if (version == GdmlVersion.V01_00)
+			{
+				keyNode = __Node.Convert<__Node>(GdmlVersion.V02_00, keyNode);
+				version = GdmlVersion.V02_00;
+				Console.WriteLine("Converted to " + version + ": " + keyNode.GetType().FullName);
+			}
 
 			Console.WriteLine();
 			Console.WriteLine("Node tree:");

@@ -225,7 +225,7 @@ namespace gdml.Nodes
 			if (n == null)
 				return null;
 			Type source = n.GetType();
-			Type target = source.Assembly.GetType("gdml.Nodes.V" + v.ToString() + "." + source.Name, false);
+			Type target = source.Assembly.GetType("gdml.Nodes." + v + "." + source.Name, false);
 			if (target == null || target.IsAbstract || !typeof(T).IsAssignableFrom(target))
 				target = source;
 			var result = (T)Activator.CreateInstance(target, true);

@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using BinarySpaces.SimNCApiBasics;
+using gdml.IO;
+using gdml.Nodes;
+using gdml.Nodes.V01_00;
+using gdml.Visitors;
+using Xunit;
+using V02 = gdml.Nodes.V02_00;
+
+namespace gdml.Tests
+{
+	/// <summary>
+	/// J4 find, J5 read, J6 write, J7 convert and J10 apply a configuration, on the nodes below a
+	/// document root.
+	/// </summary>
+	public class NodeJobTests
+	{
+		private const string Machine =
+			"<MachineDefinition nodeName=\"Mill\">" +
+			"<Annotation name=\"vendor\">ACME</Annotation>" +
+			"<Machine><LinearAxis nodeName=\"X\" axisDirection=\"1 0 0\" axisValue=\"25.5\" positionType=\"SEQUENCE\">" +
+			"<RotationAxis nodeName=\"C\"><Shape nodeName=\"Table\"><Solid><Cube sizeX=\"5\" /></Solid></Shape></RotationAxis>" +
+			"</LinearAxis></Machine></MachineDefinition>";
+
+		private static __Node Read(string xml)
+		{
+			var doc = new XmlDocument();
+			doc.LoadXml(xml);
+			return new GdmlLoader(GdmlVersion.V02_00).ReadNode(doc.DocumentElement, null, typeof(__Node));
+		}
+
+		private static string Write(__Node node)
+		{
+			var text = new StringWriter();
+			using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+				new GdmlSaver(GdmlVersion.V02_00).WriteNode(node, null, writer);
+			return text.ToString();
+		}
+
+		[Fact]
+		public void ReadBuildsTheTreeAnElementDescribes()
+		{
+			var definition = Assert.IsType<V02.MachineDefinition>(Read(Machine));
+			Assert.Equal("Mill", definition.NodeName);
+			Assert.Equal("ACME", definition["vendor"]);
+
+			var axis = Assert.IsType<LinearAxis>(definition.Machine.Child);
+			Assert.Same(definition.Machine, axis.Parent);
+			Assert.Equal(25.5, axis.AxisValue);
+			Assert.Equal(new SVector3(1, 0, 0), axis.AxisDirection);
+			Assert.Equal(AxisPositionType.SEQUENCE, axis.PositionType);
+			Assert.True(axis.UseLimits);
+
+			var rotation = Assert.IsType<V02.RotationAxis>(axis.Children.Single());
+			var cube = Assert.IsType<Cube>(((Shape)rotation.Children.Single()).Solid.Geometry);
+			Assert.Equal(5, cube.SizeX);
+			Assert.Equal(20, cube.SizeY);
+
+			var info = Assert.IsType<V02.DocumentInfo>(Read("<DocumentInfo><KeyNode>MachineDefinition</KeyNode><Title>Mill</Title></DocumentInfo>"));
+			Assert.Equal("MachineDefinition", info.KeyNode);
+			Assert.Equal("Mill", info.Title);
+			var indices = Assert.IsType<VertexIndices>(Read("<VertexIndices>1 2\n3</VertexIndices>"));
+			Assert.Equal(new[] { 1, 2, 3 }, indices.Indices);
+		}
+
+		[Fact]
+		public void WriteLeavesDefaultsOutAndIsReadBackEqual()
+		{
+			string written = Write(Read(Machine));
+			Assert.DoesNotContain("sizeY", written);
+			Assert.DoesNotContain("useLimits", written);
+			Assert.Contains("axisValue=\"25.5\"", written);
+			Assert.Equal(written, Write(Read(written)));
+
+			// The axis writes the value it was read with, not the one it holds now.
+			var axis = (LinearAxis)((V02.MachineDefinition)Read(Machine)).Machine.Child;
+			axis.AxisValue = 40;
+			Assert.Contains("axisValue=\"25.5\"", Write(axis));
+
+			var info = new V02.DocumentInfo { KeyNode = "MachineDefinition", Created = new DateTime(2026, 12, 13, 10, 20, 30) };
+			string infoText = Write(info);
+			Assert.Contains("<Created>2026-12-13T10:20:30", infoText);
+			Assert.Equal(info.Created, ((V02.DocumentInfo)Read(infoText)).Created);
+		}
+
+		[Fact]
+		public void FindSearchesTheWholeTreeByTypeOrPropertyValue()
+		{
+			__Node definition = Read(Machine);
+			var axes = new Find<_Axis>();
+			Assert.True(axes.Apply(definition, true));
+			Assert.Equal(new[] { "X", "C" }, axes.FoundNodes.Select(a => a.NodeName));
+
+			var byName = new Find<__Node>();
+			Assert.True(byName.Apply(definition, "nodename", "Table", false));
+			Assert.IsType<Shape>(byName.FoundNode);
+			Assert.False(byName.Apply(definition, "nodename", "Lathe", true));
+			Assert.Null(byName.FoundNode);
+
+			var editable = new FindByName();
+			Assert.True(editable.Apply(definition, "alwaysEditable", true, true, true));
+			Assert.Contains(editable.FoundNodes, n => n is LinearAxis);
+			Assert.DoesNotContain(editable.FoundNodes, n => n is Cube);
+		}
+
+		[Fact]
+		public void ConvertTurnsAVersion1DefinitionIntoVersion2()
+		{
+			var v1 = new MachineDefinition { NodeName = "Mill" };
+			v1.Add("vendor", "ACME");
+			var axis = new LinearAxis { NodeName = "X", AxisDirection = new SVector3(1, 0, 0) };
+			axis.Children.Add(new RotationAxis { NodeName = "C" });
+			v1.Machine.Child = axis;
+
+			var v2 = __Node.Convert<V02.MachineDefinition>(GdmlVersion.V02_00, v1);
+			Assert.IsType<V02.RotationAxis>(((LinearAxis)v2.Machine.Child).Children.Single());
+			Assert.NotSame(axis, v2.Machine.Child);
+			Assert.Same(v2.Machine, ((__Node)v2.Machine.Child).Parent);
+			Assert.Equal(Write(v1), Write(v2));
+		}
+
+		[Fact]
+		public void ApplyConfigurationSendsReferencesBackToTheirOwnComponents()
+		{
+			var reference = new ComponentReference { Id = "spindle", ReferencedComponent = "compB" };
+			var machine = new Machine { Child = reference };
+			var owner = new MachineComponent { Id = "compB" };
+
+			Assert.True(machine.ApplyConfiguration(Path.GetTempPath(), owner, null));
+			Assert.Equal("compB", reference.CurrentComponent);
+			Assert.Equal("compB", reference.MachineComponent.Id);
+			Assert.NotSame(owner, reference.MachineComponent);
+			Assert.False(machine.ApplyConfiguration(Path.GetTempPath(), owner, null));
+
+			reference.ReferencedComponent = "compA";
+			Assert.True(machine.ApplyConfiguration(Path.GetTempPath(), owner, null));
+			Assert.True(reference.ReferenceError);
+			Assert.Null(reference.MachineComponent);
+
+			// A configuration names its placeholder through the hidden messages.
+			Assert.ThrowsAny<Exception>(() => new Configuration());
+		}
+	}
+}
