@@ -201,7 +201,7 @@ namespace gdml.Nodes.V01_00
       }
       // A stored result is optional. When present, it is loaded as-is, so Result can return it
       // without building it again from the plugin.
-      if (!(xmlElement.SelectSingleNode("./" + __Node.ElementsName) is XmlElement xmlElement2))
+      if (!(xmlElement.SelectSingleNode("./" + __Node.ElementsName + "/*") is XmlElement xmlElement2))
         return;
       this.result = (gdml.Nodes.__Node) gdmlLoader.ReadNode(xmlElement2, (string) null, typeof (gdml.Nodes.__Node));
     }
