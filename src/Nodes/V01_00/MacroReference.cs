@@ -226,7 +226,7 @@ namespace gdml.Nodes.V01_00
       {
         xmlWriter.WriteStartElement(__Node.GetXmlElementName(typeof(MacroReference)));
         xmlWriter.WriteAttributeString("macroName", this.macroName.ToXml());
-        xmlWriter.WriteAttributeString("macroVersion", this.macroVersion.ToXml("{ 0 : ##0.00 }"));
+        xmlWriter.WriteAttributeString("macroVersion", this.macroVersion.ToXml("##0.00"));
         foreach (MacroParameter macroParameter1 in this.macroParameters)
         {
           MacroParameter macroParameter = macroParameter1;
