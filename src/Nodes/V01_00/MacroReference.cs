@@ -201,7 +201,7 @@ namespace gdml.Nodes.V01_00
       }
       // A stored result is optional. When present, it is loaded as-is, so Result can return it
       // without building it again from the plugin.
-      if (!(xmlElement.SelectSingleNode("./" + __Node.ElementsName) is XmlElement xmlElement2))
+      if (!(xmlElement.SelectSingleNode("./" + __Node.ElementsName + "/*") is XmlElement xmlElement2))
         return;
       this.result = (gdml.Nodes.__Node) gdmlLoader.ReadNode(xmlElement2, (string) null, typeof (gdml.Nodes.__Node));
     }
@@ -226,7 +226,7 @@ namespace gdml.Nodes.V01_00
       {
         xmlWriter.WriteStartElement(__Node.GetXmlElementName(typeof(MacroReference)));
         xmlWriter.WriteAttributeString("macroName", this.macroName.ToXml());
-        xmlWriter.WriteAttributeString("macroVersion", this.macroVersion.ToXml("{ 0 : ##0.00 }"));
+        xmlWriter.WriteAttributeString("macroVersion", this.macroVersion.ToXml("##0.00"));
         foreach (MacroParameter macroParameter1 in this.macroParameters)
         {
           MacroParameter macroParameter = macroParameter1;
