@@ -21,7 +21,7 @@ namespace gdml.Nodes
 		#region Members
 
 		/// <summary>
-		/// Element name of the list of parameters that a macro reference writes and reads.
+		/// Name of the element that wraps the stored result node of a macro reference.
 		/// </summary>
 		public const string ElementsName = "Elements";
 
