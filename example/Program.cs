@@ -1,5 +1,9 @@
 using System;
+using System.Windows.Forms;
 using System.Xml;
+using BinarySpaces.SimNCApiBasics;
+using BinarySpaces.SimNCMachineApi;
+using gdml.Gfx;
 using gdml.IO;
 using gdml.Nodes;
 using gdml.Visitors;
@@ -8,7 +12,7 @@ namespace gdml.Example
 {
 	/// <summary>
 	/// Reads a GDML document's key node, prints its tree, writes it back, then shows how loading
-	/// the whole document ends.
+	/// the whole document ends. With --show it opens a window (see Show).
 	/// </summary>
 	public static class Program
 	{
@@ -49,7 +53,36 @@ namespace gdml.Example
 			Console.WriteLine("Whole document:");
 			Try("GdmlFile.LoadFromFile", () => GdmlFile.LoadFromFile(path, out GdmlVersion v));
 			Try("new GDML()", () => new gdml.Nodes.V02_00.GDML());
+			if (Array.IndexOf(args, "--show") >= 0)
+				Show(keyNode, Array.IndexOf(args, "--close") >= 0);
 			return 0;
+		}
+
+		/// <summary>
+		/// A window with the 3-D view over a small render tree of stand-in nodes (a linear axis
+		/// carrying a box) and a PropertyGrid on the key node; with close it shuts after 2 s.
+		/// </summary>
+		private static void Show(__Node keyNode, bool close)
+		{
+			var root = new MachineNodeParentBase();
+			var x = new MachineNodeLinearAxis(new SVector3(1, 0, 0), 0, 100);
+			root.Add(x);
+			x.Add(new MachineNodeShapeBase(new SPoint3(0, 0, 0), new SPoint3(10, 10, 10)));
+			var panel = new GdmlPanel { Dock = DockStyle.Fill };
+			var grid = new PropertyGrid { Dock = DockStyle.Right, Width = 300, SelectedObject = keyNode };
+			var form = new Form { Text = "gdml example", Width = 800, Height = 500 };
+			form.Controls.Add(panel);
+			form.Controls.Add(grid);
+			// The panel takes a render tree only once its handle, and so its renderer, exists.
+			form.Shown += (s, e) =>
+			{
+				panel.RenderTree = new RenderTree(root);
+				Console.WriteLine();
+				Console.WriteLine("Window: 3-D view of the box " + panel.BoundingBox.PtMin + " .. " + panel.BoundingBox.PtMax + ", PropertyGrid on " + grid.SelectedObject.GetType().Name + " \"" + keyNode.NodeName + "\"");
+			};
+			if (close)
+				new Timer { Interval = 2000, Enabled = true }.Tick += (s, e) => form.Close();
+			Application.Run(form);
 		}
 
 		private static void Try(string what, Func<object> action)
