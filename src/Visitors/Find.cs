@@ -55,7 +55,7 @@ namespace gdml.Visitors
         {
             if (N == null || (!all && foundNodes.Count > 0))
                 return;
-            if (N is T node && Matches(N))
+            if (N is T node && !foundNodes.Contains(node) && Matches(N))
             {
                 foundNodes.Add(node);
                 if (!all)
@@ -64,7 +64,10 @@ namespace gdml.Visitors
             base.Visit__Node(N);
         }
 
-        private bool Matches(__Node node)
+        /// <summary>
+        /// Whether a node of type T is one to find.
+        /// </summary>
+        protected virtual bool Matches(__Node node)
         {
             if (property == null)
                 return true;

@@ -1,8 +1,6 @@
 namespace gdml.Visitors
 {
-    using System;
     using System.Collections;
-    using System.Collections.Generic;
     using System.Reflection;
     using gdml.Nodes;
 
@@ -10,20 +8,13 @@ namespace gdml.Visitors
     /// Searches a tree for the nodes that have a public property of the given name, for example
     /// the nodes with "alwaysEditable" properties.
     /// </summary>
-    public class FindByName : VisitorBase
+    public class FindByName : Find<__Node>
     {
-        private readonly List<__Node> foundNodes = new List<__Node>();
         private string name;
         private BindingFlags flags;
-        private bool all;
         private bool skipEmpty;
 
         public FindByName() { }
-
-        /// <summary>
-        /// Every node found, in the order of the walk.
-        /// </summary>
-        public IEnumerable<__Node> FoundNodes => foundNodes;
 
         /// <summary>
         /// Searches from root (root included). ignoreCase compares the name without case; with
@@ -32,29 +23,19 @@ namespace gdml.Visitors
         /// </summary>
         public bool Apply(__Node root, string name, bool ignoreCase, bool all, bool skipEmpty)
         {
-            this.foundNodes.Clear();
             this.name = name;
             this.flags = BindingFlags.Public | BindingFlags.Instance | (ignoreCase ? BindingFlags.IgnoreCase : BindingFlags.Default);
-            this.all = all;
             this.skipEmpty = skipEmpty;
-            if (root != null)
-                root.Accept(this);
-            return foundNodes.Count > 0;
+            return Apply(root, all);
         }
 
-        protected internal override void Visit__Node(__Node N)
+        protected override bool Matches(__Node node)
         {
-            if (N == null || (!all && foundNodes.Count > 0))
-                return;
-            PropertyInfo pi = N.GetType().GetProperty(name, flags);
-            if (pi != null && !(skipEmpty && IsEmpty(pi.GetValue(N, null))) && !foundNodes.Contains(N))
-                foundNodes.Add(N);
-            base.Visit__Node(N);
-        }
-
-        private static bool IsEmpty(object value)
-        {
-            return value == null || (value is ICollection c && c.Count == 0);
+            PropertyInfo pi = node.GetType().GetProperty(name, flags);
+            if (pi == null)
+                return false;
+            object value = pi.GetValue(node, null);
+            return !(skipEmpty && (value == null || (value is ICollection c && c.Count == 0)));
         }
     }
 }
