@@ -21,12 +21,12 @@ namespace gdml.Example
 		{
 			string path = args.Length > 0 ? args[0] : "example/machine.gdml";
 
-			XmlDocument doc = GdmlFile.GetXmlDocument(path, out XmlNamespaceManager nsmgr, out GdmlVersion version);
-			if (doc == null)
+			if (!GdmlFile.Exists(path))
 			{
 				Console.Error.WriteLine("Not found: " + path);
 				return 1;
 			}
+			XmlDocument doc = GdmlFile.GetXmlDocument(path, out XmlNamespaceManager nsmgr, out GdmlVersion version);
 			Console.WriteLine("Document version: " + version);
 
 			var keyElement = (XmlElement)doc.SelectSingleNode("/gdml/Content/*[not(self::GdmlInfo)] | /gdml/MachineDefinition");

@@ -55,7 +55,7 @@ namespace gdml.Visitors
         {
             if (N == null || (!all && foundNodes.Count > 0))
                 return;
-            if (N is T node && !foundNodes.Contains(node) && Matches(N))
+            if (N is T node && Matches(N))
             {
                 foundNodes.Add(node);
                 if (!all)

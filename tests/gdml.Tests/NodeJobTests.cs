@@ -93,6 +93,9 @@ namespace gdml.Tests
 			var axes = new Find<_Axis>();
 			Assert.True(axes.Apply(definition, true));
 			Assert.Equal(new[] { "X", "C" }, axes.FoundNodes.Select(a => a.NodeName));
+			var transformations = new Find<Transformation>();
+			transformations.Apply(Read("<LinearAxis><Shape><Solid><Cylinder /></Solid></Shape><Shape><Solid><Cone /></Solid></Shape></LinearAxis>"), true);
+			Assert.Equal(2, transformations.FoundNodes.Count());
 
 			var byName = new Find<__Node>();
 			Assert.True(byName.Apply(definition, "nodename", "Table", false));
