@@ -240,7 +240,7 @@ namespace gdml
                         // Write version attribute.
                         xmlWriter.WriteAttributeString("version", gdml.Attributes.ExtensionMethods.ToXml(version, "##0.0"));
                         // Write machine definition
-                        if (machineDefinition != null && h != null)
+                        if (machineDefinition != null)
                             gdmlSaver.WriteNode(machineDefinition, null, xmlWriter);
                         // Write controller definitions
                         foreach (ControllerDefinition cd in controllerDefinitions)

@@ -49,9 +49,9 @@ namespace gdml
                 internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
                 {
                     Machine from = (node as Machine);
-                    // This calls the conversion on the child, so a null child fails here, unlike
-                    // MachineComponent, which passes the child as an argument.
-                    Child = (from.Child as __Node).ConvertAbstract<_ChildNode>(useVersion);
+                    // The child is passed as an argument, as in MachineComponent, so a null child
+                    // stays null.
+                    Child = ConvertAbstract<_ChildNode>(useVersion, from.Child);
                     base.FillMembersFrom(node, useVersion);
                 }
                 #endregion

@@ -160,12 +160,17 @@ namespace gdml.Attributes
 				var temp = new List<string>();
 				foreach (var item in obj as Array)
 				{
-					temp.Add(item.ToXml());
+					temp.Add("{" + item.ToXml() + "}");
 				}
 
-				// Array elements are joined by spaces, without the braces that FromXml uses to
-				// split arrays.
-				return String.Join(" ", temp.ToArray());
+				// Each array element is wrapped in the braces that FromXml splits arrays on, so
+				// {1, 2} becomes "{1}{2}".
+				return String.Join(String.Empty, temp.ToArray());
+			}
+			else if (obj.GetType().IsGenericType && obj.GetType().GetGenericTypeDefinition() == typeof(ObservableCollection<>))
+			{
+				// Collection elements are joined by spaces, which FromXml splits them on.
+				return String.Join(" ", ((System.Collections.IEnumerable)obj).Cast<object>().Select(item => item.ToXml()).ToArray());
 			}
 			else if (typeof(System.Drawing.Color).IsInstanceOfType(obj))
 			{

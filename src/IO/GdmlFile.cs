@@ -231,6 +231,7 @@ namespace gdml.IO
 
 		public static XmlDocument LoadXmlFromFile(string path, out GdmlVersion version) {
 			XmlDocument ret = GetXmlDocument(new GdmlFileInfo(path), out XmlNamespaceManager nsmgr, out version);
+			if (ret == null) return null;
 
 			using(MemoryStream mem = new MemoryStream(Properties.Resources.GeometryData_V02_00)) {
 				// Schema read errors are ignored here, and Validate below also discards every
@@ -343,6 +344,7 @@ namespace gdml.IO
 			// check if encryption is used
 			bool isEncrypted = false;
 			string fileInfo = null;
+			nsmgr.AddNamespace("x", "http://www.w3.org/2001/04/xmlenc#");
 			var encryptdata = gdmlDocument.SelectSingleNode("/gdml/x:EncryptedData", nsmgr) as XmlElement;
 			if (encryptdata != null)
 			{
@@ -394,7 +396,7 @@ namespace gdml.IO
 			var keyNode = find.FoundNode;
 
 			(keyNode.GetType().GetProperty("GdmlFileEncrypted", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) ?? throw new InvalidCastException()).SetValue(keyNode, isEncrypted, null);
-			(keyNode.GetType().GetProperty("IsGDMLReadFromFile", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) ?? throw new InvalidCastException()).SetValue(keyNode, isEncrypted, null);
+			(keyNode.GetType().GetProperty("IsGDMLReadFromFile", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) ?? throw new InvalidCastException()).SetValue(keyNode, fileName != null, null);
 
 			if(!isEncrypted)
 			{
@@ -545,12 +547,16 @@ namespace gdml.IO
 			}
 
 			Stream gmlStream = File.OpenRead(path);
-			if(hasHeader) {
-				gmlStream.Seek(GdmlIO.headerPackedData.Length, SeekOrigin.Begin);
-				gmlStream = new BZip2InputStream(gmlStream){ IsStreamOwner = true };
+			try {
+				if(hasHeader) {
+					gmlStream.Seek(GdmlIO.headerPackedData.Length, SeekOrigin.Begin);
+					gmlStream = new BZip2InputStream(gmlStream){ IsStreamOwner = true };
+				}
+				doc.Load(XmlReader.Create(gmlStream, GdmlReaderSettings));
 			}
-			doc.Load(XmlReader.Create(gmlStream, GdmlReaderSettings));
-			gmlStream.Close();
+			finally {
+				gmlStream.Close();
+			}
 		}
 
 		private static void ReadXmlFromStream(Stream stream, XmlDocument doc)
@@ -651,7 +657,7 @@ namespace gdml.IO
 					saver.SaveToStream(out1);
 				}
 
-				out1.CloseEntry();
+				if(dict.Count > 0) out1.CloseEntry();
 				out1.Close();
 			}
 		}

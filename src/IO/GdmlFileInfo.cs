@@ -93,7 +93,7 @@ namespace gdml.IO
                 // name that fails to resolve is still kept as ArchivePath.
                 if (!File.Exists(test))
                 {
-                    if (Path.GetExtension(test).Equals("ARCHIVE_EXTENSION", StringComparison.InvariantCultureIgnoreCase))
+                    if (Path.GetExtension(test).Equals(".zip", StringComparison.InvariantCultureIgnoreCase))
                         _archivePath = test;
                     break;
                 }

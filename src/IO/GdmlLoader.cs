@@ -130,11 +130,12 @@ namespace gdml.IO
 
                 XmlReader reader = null;
                 MemoryStream ms = null;
+                FileStream fs = null;
                 try
                 {
                     if (isPacked)
                     {
-                        FileStream fs = File.Open(path, FileMode.Open, FileAccess.Read);
+                        fs = File.Open(path, FileMode.Open, FileAccess.Read);
                         // Skips the header bytes; this assumes the header was written with this
                         // platform's newline.
                         var ret = fs.Seek(GdmlIO.headerPackedData.Length, SeekOrigin.Begin);
@@ -172,6 +173,11 @@ namespace gdml.IO
                         ms.Close();
                         ms = null;
                     }
+                    if (fs != null)
+                    {
+                        fs.Close();
+                        fs = null;
+                    }
                 }
                 // The working directory is set to the file's folder while nodes are built, so
                 // relative references resolve against that folder; fileName is assigned here as
@@ -202,8 +208,8 @@ namespace gdml.IO
             return ReadNode(xmlElement, nodeTypeName, returnType, false);
         }
         /// <summary>
-        /// A TypeLoadException is thrown when no namespace holds the type, so ex is never set and
-        /// the result is null only when the type is not a __Node.
+        /// A TypeLoadException is thrown when no namespace holds the type; ex is set, and the
+        /// result is null, only when the type is not a __Node.
         /// </summary>
         private __Node ActivateNode(XmlElement xmlElement, string nodeTypeName, out Exception ex)
         {
@@ -218,6 +224,7 @@ namespace gdml.IO
                 if (type != null) break;
             }
 
+            if (type != null && !typeof(__Node).IsAssignableFrom(type)) ex = new InvalidCastException(typeName);
             if (type == null) throw new TypeLoadException(typeName);
             else return System.Activator.CreateInstance(type) as __Node;
         }

@@ -482,7 +482,9 @@ namespace gdml.IO
 			foreach (var element in xelm1.Elements())
 			{
 				var name = element.Name.LocalName + "#" + element.Attribute("nodeName")?.Value + "#" + element.Attribute("propertyName")?.Value;
-				mergeMap[name] = element.Attribute("newValue")?.Value;
+				// A transformation's new value is a child element, so its entry is kept as the
+				// whole element, as the rebuilt entries below are.
+				mergeMap[name] = element.Name.LocalName == "tv" ? element.ToString() : element.Attribute("newValue")?.Value;
 			}
 			// The element is emptied and then rebuilt from the merged map below.
 			xelm1.RemoveAll();

@@ -84,6 +84,8 @@ namespace gdml.Tests
 			string missing = Path.Combine(archive, "sub", "other.gdml");
 			Assert.False(new GdmlFileInfo(missing).Exists);
 			Assert.False(GdmlFile.Exists(missing));
+			// The archive itself is no document.
+			Assert.Null(GdmlFile.LoadXmlFromFile(archive, out GdmlVersion none));
 		}
 
 		[Fact]

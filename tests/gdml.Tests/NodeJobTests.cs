@@ -123,6 +123,7 @@ namespace gdml.Tests
 			Assert.NotSame(axis, v2.Machine.Child);
 			Assert.Same(v2.Machine, ((__Node)v2.Machine.Child).Parent);
 			Assert.Equal(Write(v1), Write(v2));
+			Assert.Null(__Node.Convert<V02.MachineDefinition>(GdmlVersion.V02_00, new MachineDefinition()).Machine.Child);
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Globalization;
 using System.Reflection;
@@ -37,6 +38,10 @@ namespace gdml.Tests
 				Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), ((Color)"10,20;30".FromXml(typeof(Color))).ToArgb());
 
 				Assert.Equal(new SVector3(1.5, 0, -2), "1.5 0 -2".FromXml(typeof(SVector3)));
+				Assert.Equal(new[] { 1.5, -2.0 }, new[] { 1.5, -2.0 }.ToXml().FromXml(typeof(double[])));
+				var numbers = new ObservableCollection<int> { 1, 2 };
+				Assert.Equal("1 2", numbers.ToXml());
+				Assert.Equal(numbers, numbers.ToXml().FromXml(typeof(ObservableCollection<int>)));
 				Assert.Null("".FromXml(typeof(double?)));
 			}
 			finally
