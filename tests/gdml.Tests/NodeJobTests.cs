@@ -84,6 +84,19 @@ namespace gdml.Tests
 			string infoText = Write(info);
 			Assert.Contains("<Created>2026-12-13T10:20:30", infoText);
 			Assert.Equal(info.Created, ((V02.DocumentInfo)Read(infoText)).Created);
+
+			// A channel's children are read back; a part left out of a transformation counts as identity.
+			var channel = new Channel();
+			channel.Components.Add(new Component { ComponentName = "spindle", ChannelComponentName = "S1" });
+			Assert.Equal("S1", ((Channel)Read(Write(channel))).Components.Single().ChannelComponentName);
+			Assert.Contains("<Rotation", Write(new Transformation(new SVector3(0, 0, 1), 90) { Translation = null }));
+
+			// Solids written by hand with no WriteDefault handler write nothing.
+			using (XmlWriter writer = XmlWriter.Create(new StringWriter()))
+			{
+				new Solid { Geometry = new Cube() }.WriteNode(writer, new GdmlSaver(GdmlVersion.V02_00));
+				new RenderSolid { Geometry = new Cube() }.WriteNode(writer, new GdmlSaver(GdmlVersion.V02_00));
+			}
 		}
 
 		[Fact]
@@ -124,6 +137,10 @@ namespace gdml.Tests
 			Assert.Same(v2.Machine, ((__Node)v2.Machine.Child).Parent);
 			Assert.Equal(Write(v1), Write(v2));
 			Assert.Null(__Node.Convert<V02.MachineDefinition>(GdmlVersion.V02_00, new MachineDefinition()).Machine.Child);
+
+			var channel = new Channel();
+			channel.Components.Add(new Component { ComponentName = "spindle", ChannelComponentName = "S1" });
+			Assert.Equal("S1", __Node.Convert<Channel>(GdmlVersion.V02_00, channel).Components.Single().ChannelComponentName);
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using gdml.Nodes;
@@ -40,6 +41,19 @@ namespace gdml.Tests
 			// The rejection of '<' in names says why through the hidden messages.
 			Assert.ThrowsAny<Exception>(() => node.NodeName = "a<b");
 			Assert.Null(node.NodeName);
+
+			// A transformation without a rotation takes it as identity.
+			var transformation = new Transformation { Rotation = null };
+			Assert.False(transformation.SetTranslation(1, 0, 0));
+			Assert.True(transformation.SetTranslation(0, 0, 0));
+			Assert.Contains(transformation, new HashSet<Transformation> { transformation });
+
+			// A pattern name finds only components of the type asked for.
+			var map = new ComponentMap();
+			map.Components.Add(new Spindle { NodeName = "Main\\Spindle" });
+			var axes = new List<CtrlAxis>();
+			Assert.False(map.TryGetComponentByNodeNameSuffix("Main_Spindle", axes));
+			Assert.Empty(axes);
 		}
 
 		[Fact]
@@ -67,6 +81,9 @@ namespace gdml.Tests
 			clonedAxis.NodeName = "Y";
 			Assert.Equal("ACME", definition["vendor"]);
 			Assert.Equal("X", axis.NodeName);
+			// A name-text pair is removed only when the text matches too.
+			Assert.False(definition.Remove(new KeyValuePair<string, string>("vendor", "other")));
+			Assert.Equal("ACME", definition["vendor"]);
 		}
 
 		[Fact]

@@ -40,6 +40,9 @@ namespace gdml.Tests
 			reference.SetParameterValue(reference.MacroParameters[0], 25.0);
 			reference.SetParameterValue(reference.MacroParameters[1], "table");
 			Assert.Equal(25.0, ((Cube)reference.Result).SizeX);
+			// A clone shares the plugin; its own value does not reach this reference's file.
+			var clone = (MacroReference)reference.Clone();
+			clone.SetParameterValue(clone.MacroParameters[0], 30.0);
 
 			var text = new StringWriter();
 			using (XmlWriter writer = XmlWriter.Create(text))

@@ -45,7 +45,7 @@ namespace gdml.Nodes.V01_00
         {
             var c = node as Channel;
             {
-                Configuration = Convert<CtrlConfiguration>(useVersion, c.Configuration);
+                Configuration = Convert<CtrlConfiguration>(useVersion, c.configuration);
             }
             base.FillMembersFrom(node, useVersion);
         }
@@ -122,10 +122,9 @@ namespace gdml.Nodes.V01_00
 
         public void WriteNode(XmlWriter xmlWriter, GdmlSaver gdmlSaver)
         {
-            // Components, kinematics definitions, position and configuration are all written
-            // inside one wrapper "Components" element. The reader looks for them as direct
-            // children of the channel element.
-            xmlWriter.WriteStartElement("Components");
+            // Components, kinematics definitions, position and configuration are all written as
+            // direct children of the channel element, where the reader looks for them.
+            xmlWriter.WriteStartElement(__Node.GetXmlElementName(this.GetType()));
             foreach (Component e in Components)
             {
                 gdmlSaver.WriteNode(e, null, xmlWriter);

@@ -230,12 +230,12 @@ namespace gdml.Nodes.V01_00
         foreach (MacroParameter macroParameter1 in this.macroParameters)
         {
           MacroParameter macroParameter = macroParameter1;
-          // With a live macro, the value string is refreshed from the plugin's current value so
-          // the file matches what the plugin holds.
+          // With a live macro, the value string is refreshed from this reference's own value, since
+          // the plugin is shared and may hold another reference's values.
           if (this.iMacro != null)
           {
             TypeConverter converter = TypeDescriptor.GetConverter(this.iMacro.Parameters[macroParameter.Index].ParameterType);
-            macroParameter.ValueString = converter.ConvertToInvariantString(this.iMacro.Parameters[macroParameter.Index].Value);
+            macroParameter.ValueString = converter.ConvertToInvariantString(macroParameter.Value);
           }
           xmlWriter.WriteStartElement(__Node.GetXmlElementName(typeof(MacroParameter)));
           xmlWriter.WriteAttributeString("parameterName", macroParameter.ParameterName.ToXml());

@@ -58,7 +58,7 @@ namespace gdml.Nodes.V01_00
             }
 
             // Writing is delegated to whoever subscribed to WriteDefault.
-            WriteDefault(this, new WriteDefaultEventArgs(xmlWriter, gdmlSaver));
+            WriteDefault?.Invoke(this, new WriteDefaultEventArgs(xmlWriter, gdmlSaver));
         }
         /// <summary>
         /// The event is excluded from binary serialization, so handlers do not travel with a

@@ -54,7 +54,7 @@ namespace gdml.Nodes.V01_00
             }
 
             // The subscriber performs the actual write, using the saver's context.
-            WriteDefault(this, new WriteDefaultEventArgs(xmlWriter, gdmlSaver));
+            WriteDefault?.Invoke(this, new WriteDefaultEventArgs(xmlWriter, gdmlSaver));
         }
         /// <summary>
         /// The event is not serialized, so handlers are lost on binary copies.

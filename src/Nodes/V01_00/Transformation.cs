@@ -175,14 +175,15 @@ namespace gdml.Nodes.V01_00
 		}
 
 		/// <summary>
-		/// Identity only when both the translation and the rotation are identity.
+		/// Identity only when both the translation and the rotation are identity; a missing part
+		/// counts as identity, as in the getters.
 		/// </summary>
 		public bool IsIdentity
 		{
             get
 			{
-				if ( this.translation.IsIdentity)
-					return this.rotation.IsIdentity;
+				if ((this.translation == null) || this.translation.IsIdentity)
+					return (this.rotation == null) || this.rotation.IsIdentity;
 				return false;
 			}
 		}
@@ -205,12 +206,13 @@ namespace gdml.Nodes.V01_00
 		}
 
 		/// <summary>
-		/// XOR of the two part hashes, matching the two parts Equals compares.
+		/// XOR of the two part hashes, matching the two parts Equals compares; a missing part
+		/// hashes as 0.
 		/// </summary>
 		public override int GetHashCode ()
 		{
-			return this.Translation.GetHashCode () ^
-				   this.Rotation.GetHashCode ();
+			return (this.Translation?.GetHashCode () ?? 0) ^
+				   (this.Rotation?.GetHashCode () ?? 0);
 		}
 
 		public static bool operator == (Transformation a, Transformation b)

@@ -574,9 +574,9 @@ namespace gdml.Nodes.V01_00
 				handler(this, new ReadDefaultEventArgs(xmlElement, gdmlLoader));
 
 			// Runs after the default reader. When the element has no axisValue attribute, the axis
-			// keeps its default, and that value also becomes the design value.
+			// keeps its default, and that value also is the design value, so none is kept apart.
 			if (xmlElement.GetAttributeNode("axisValue") == null)
-				this.designValue = this.axisValue;
+				this.designValue = null;
 
 			// The value just read becomes the saved value that WriteNode later writes back.
 			this.savedValue = this.axisValue;

@@ -44,8 +44,8 @@ namespace gdml.Nodes.V01_00
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
             var n = node as _Channel;
-            // Abstract conversion is used because the concrete subtypes may differ per version;
-            // components are not converted here, so they keep this object's current list.
+            this.Components = __Node.ConvertList<Component>(useVersion, n.Components);
+            // Abstract conversion is used because the concrete subtypes may differ per version.
             this.KinematicsDefinitions = __Node.ConvertAbstractList<KinematicsDefinition>(useVersion, n.KinematicsDefinitions);
             this.InitialKinematics = __Node.ConvertAbstract<_InitialKinematics>(useVersion, n.InitialKinematics);
             base.FillMembersFrom(node, useVersion);

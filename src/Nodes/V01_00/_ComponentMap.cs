@@ -214,14 +214,14 @@ namespace gdml.Nodes.V01_00
             foundComponents.Clear();
             foreach (_Component comp in this.components)
             {
-                // A backslash in NodeName marks it as a pattern. Each backslash becomes ".*" and
-                // the match is unanchored, so "Spindle\Tool" becomes "Spindle.*Tool" and matches
-                // "MainSpindle2_ToolA".
+                // A backslash in NodeName marks it as a pattern. "\*" stands for a literal star, any
+                // other backslash becomes ".*" and the match is unanchored, so "Spindle\Tool"
+                // becomes "Spindle.*Tool" and matches "MainSpindle2_ToolA".
                 if (comp.NodeName != null && comp.NodeName.Contains("\\"))
                 {
                     // regex detected
-                    string pattern = comp.NodeName.Replace("\\", ".*").Replace("\\*", "[*]");
-                    if (Regex.IsMatch(nodeName, pattern))
+                    string pattern = comp.NodeName.Replace("\\*", "[*]").Replace("\\", ".*");
+                    if (Regex.IsMatch(nodeName, pattern) && comp is ComponentType)
                     {
                         foundComponents.Add(comp as ComponentType);
                     }

@@ -526,7 +526,8 @@ namespace gdml.Nodes.V01_00
 
 			Annotation val;
 
-			if (this.TryGetValue(item.Key, out val))
+			// Both name and text must match, as in Contains.
+			if (this.TryGetValue(item.Key, out val) && (val.Text == item.Value))
 				return this.annotations.Remove(val);
 
 			return false;
