@@ -54,7 +54,7 @@ namespace gdml.Nodes
 			}
 			else
 			{
-				return this.fieldName + "(" + this.fieldType.Name;
+				return this.fieldName + "(" + this.fieldType.Name + ")";
 			}
 		}
 	}

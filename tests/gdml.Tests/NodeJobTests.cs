@@ -97,6 +97,10 @@ namespace gdml.Tests
 				new Solid { Geometry = new Cube() }.WriteNode(writer, new GdmlSaver(GdmlVersion.V02_00));
 				new RenderSolid { Geometry = new Cube() }.WriteNode(writer, new GdmlSaver(GdmlVersion.V02_00));
 			}
+
+			// A material built with its defaults is default and writes none of them.
+			Assert.True(new Material().IsDefault);
+			Assert.DoesNotContain("emissive", Write(new Material()));
 		}
 
 		[Fact]
@@ -120,6 +124,15 @@ namespace gdml.Tests
 			Assert.True(editable.Apply(definition, "alwaysEditable", true, true, true));
 			Assert.Contains(editable.FoundNodes, n => n is LinearAxis);
 			Assert.DoesNotContain(editable.FoundNodes, n => n is Cube);
+
+			// Optional children of machine data, reference positions and kinematics settings too.
+			var positions = new ReferencePositions();
+			positions.KinematicsDefinition.Add(new KinematicsDefinition { AdditionalSettings = new AdditionalSettings { KinematicsEndReference = new V02.KinematicsEndReference() } });
+			positions.CoordinateSystems.Add(new V02.ReferenceCoordinateSystem());
+			var data = new CtrlMachineData { CoordinateSystems = new V02.CoordinateSystems(), ReferencePositions = positions };
+			Assert.True(new Find<V02.KinematicsEndReference>().Apply(data, false));
+			Assert.True(new Find<V02.ReferenceCoordinateSystem>().Apply(data, false));
+			Assert.True(new Find<V02.CoordinateSystems>().Apply(data, false));
 		}
 
 		[Fact]
@@ -141,6 +154,13 @@ namespace gdml.Tests
 			var channel = new Channel();
 			channel.Components.Add(new Component { ComponentName = "spindle", ChannelComponentName = "S1" });
 			Assert.Equal("S1", __Node.Convert<Channel>(GdmlVersion.V02_00, channel).Components.Single().ChannelComponentName);
+
+			var data = new CtrlMachineData { CoordinateSystems = new V02.CoordinateSystems(), ReferencePositions = new ReferencePositions() };
+			data.ReferencePositions.CoordinateSystems.Add(new V02.ReferenceCoordinateSystem());
+			var convertedData = __Node.Convert<CtrlMachineData>(GdmlVersion.V02_00, data);
+			Assert.NotNull(convertedData.CoordinateSystems);
+			Assert.Single(convertedData.ReferencePositions.CoordinateSystems);
+			Assert.Equal(2.5, __Node.Convert<Fixture>(GdmlVersion.V02_00, new Fixture { ClampDistance = 2.5 }).ClampDistance);
 		}
 
 		[Fact]

@@ -84,6 +84,16 @@ namespace gdml.Tests
 			// A name-text pair is removed only when the text matches too.
 			Assert.False(definition.Remove(new KeyValuePair<string, string>("vendor", "other")));
 			Assert.Equal("ACME", definition["vendor"]);
+
+			var positions = new ReferencePositions();
+			positions.CoordinateSystems.Add(new gdml.Nodes.V02_00.ReferenceCoordinateSystem());
+			positions.AxisPositions.Add(new gdml.Nodes.V02_00.ReferenceAxisPosition());
+			positions.KinematicsDefinition.Add(new KinematicsDefinition());
+			var positionsClone = (ReferencePositions)positions.Clone();
+			positionsClone.CoordinateSystems.Clear();
+			Assert.Single(positions.CoordinateSystems);
+			Assert.Same(positionsClone, positionsClone.AxisPositions[0].Parent);
+			Assert.Same(positionsClone, positionsClone.KinematicsDefinition[0].Parent);
 		}
 
 		[Fact]

@@ -91,10 +91,10 @@ namespace gdml.Nodes.V01_00
             // Rules are optional here, so they get a null check; the lists never need one because
             // the constructor always creates them.
             if (solutionSelectionRules != null) solutionSelectionRules.Accept(v);
-            // The start and end references are not visited here, so visitors never reach them
-            // through this node.
             foreach (IAccepting e in axisUsage) e.Accept(v);
             foreach (IAccepting e in coordinateMapping) e.Accept(v);
+            if (kinematicsStartReference != null) kinematicsStartReference.Accept(v);
+            if (kinematicsEndReference != null) kinematicsEndReference.Accept(v);
         }
 
         public SolutionSelectionRules SolutionSelectionRules

@@ -66,8 +66,7 @@ namespace gdml.Nodes.V01_00
         }
 
         /// <summary>
-        /// Converts each child to the requested version; coordinateSystems is not touched here, so
-        /// after conversion it keeps whatever this object already held.
+        /// Converts each child to the requested version.
         /// </summary>
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
@@ -78,6 +77,7 @@ namespace gdml.Nodes.V01_00
             // coordinate system.
             this.MachineCoordinateSystem =
                 __Node.Convert<MachineCoordinateSystem>(useVersion, n.MachineCoordinateSystem);
+            this.CoordinateSystems = __Node.Convert<gdml.Nodes.V02_00.CoordinateSystems>(useVersion, n.CoordinateSystems);
             this.ReferencePositions = __Node.Convert<ReferencePositions>(useVersion, n.ReferencePositions);
             this.Constraints = __Node.Convert<Constraints>(useVersion, n.Constraints);
             this.Configuration = __Node.Convert<CtrlConfiguration>(useVersion, n.Configuration);
@@ -92,11 +92,11 @@ namespace gdml.Nodes.V01_00
         public override void VisitChildren(VisitorBase v)
         {
             base.VisitChildren(v);
-            // Children are visited in this fixed order; coordinateSystems is not visited, so
-            // visitors never reach it through this node.
+            // Children are visited in this fixed order.
             this.componentMap?.Accept(v);
             this.toolDataMap?.Accept(v);
             this.machineCoordinateSystem?.Accept(v);
+            this.coordinateSystems?.Accept(v);
             this.referencePositions?.Accept(v);
             this.constraints?.Accept(v);
             this.configuration?.Accept(v);

@@ -38,12 +38,12 @@ namespace gdml.Nodes.V01_00
         #region Construction
 
         /// <summary>
-        /// Ambient stays null and emissive stays the default Color (empty), which is not the same
-        /// as the black given by the attribute default.
+        /// Ambient stays null.
         /// </summary>
         public CutMaterial()
         {
             this.color = Color.FromArgb(224, 224, 224);
+            this.emissive = Color.FromArgb(0, 0, 0);
             this.shininess = 64.0;
             this.specularIntensity = Color.FromArgb(0, 0, 0);
         }

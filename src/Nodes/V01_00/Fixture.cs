@@ -58,9 +58,8 @@ namespace gdml.Nodes.V01_00
 			this.clampType = source.clampType;
 			this.clampCheckType = source.clampCheckType;
 			this.automaticMode = source.automaticMode;
+			this.clampDistance = source.clampDistance;
 
-			// clampDistance is not copied here or in Clone, so it falls back to 0.0 after a copy
-			// or conversion.
 			base.FillMembersFrom(node, useVersion);
 		} // FillMembersFrom
 

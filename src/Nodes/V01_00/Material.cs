@@ -59,11 +59,11 @@ namespace gdml.Nodes.V01_00
 
             ambient = null;
 
-            emissive = Color.Black;
+            emissive = Color.FromArgb(0, 0, 0);
 
             shininess = 64;
 
-            specularIntensity = Color.Black;
+            specularIntensity = Color.FromArgb(0, 0, 0);
 
             transparency = 0;
         }
@@ -140,9 +140,9 @@ namespace gdml.Nodes.V01_00
             return new Material(
                 color: apiMaterial.Color.SysColor,
                 ambient: apiMaterial.Ambient.IsSet ? (Color?)apiMaterial.Ambient.SysColor : null,
-                emissive: apiMaterial.Emission.IsSet ? apiMaterial.Emission.SysColor : Color.Black,
+                emissive: apiMaterial.Emission.IsSet ? apiMaterial.Emission.SysColor : Color.FromArgb(0, 0, 0),
                 shininess: apiMaterial.Shininess,
-                specularIntensity: apiMaterial.SpecularIntensity.IsSet ? apiMaterial.SpecularIntensity.SysColor : Color.Black,
+                specularIntensity: apiMaterial.SpecularIntensity.IsSet ? apiMaterial.SpecularIntensity.SysColor : Color.FromArgb(0, 0, 0),
                 transparency: (Byte)(Math.Max(0.0, Math.Min(Math.Floor(apiMaterial.Transparency * 255.0 / 100.0 + 0.5), 255.0))));
         }
 

@@ -37,25 +37,28 @@ namespace gdml.Nodes.V01_00 {
     }
 
     /// <summary>
-    /// Only axis positions are deep-copied here; coordinate systems are handled only by whatever
-    /// the base clone does.
+    /// Axis positions and coordinate systems are deep-copied here.
     /// </summary>
     public override object Clone() {
       var clone = base.Clone() as ReferencePositions;
-      clone.axisPositions = new ObservableCollection<Nodes.V02_00.ReferenceAxisPosition>(
+      clone.AxisPositions = new ObservableCollection<Nodes.V02_00.ReferenceAxisPosition>(
         __Node.ListClone(axisPositions));
+      clone.CoordinateSystems = new ObservableCollection<Nodes.V02_00.ReferenceCoordinateSystem>(
+        __Node.ListClone(coordinateSystems));
       return clone;
     }
     public override GdmlVersion GdmlVersion { get { return GdmlVersion.V01_00; } }
 
     /// <summary>
-    /// Expects a ReferencePositions source; axis positions are cloned, not converted to another
-    /// version, and coordinate systems are not handled here.
+    /// Expects a ReferencePositions source; axis positions and coordinate systems are cloned, not
+    /// converted to another version.
     /// </summary>
     internal override void FillMembersFrom(__Node node, GdmlVersion useVersion) {
       var node_ = node as ReferencePositions;
-      this.axisPositions = new ObservableCollection<V02_00.ReferenceAxisPosition>(
+      this.AxisPositions = new ObservableCollection<V02_00.ReferenceAxisPosition>(
         __Node.ListClone(node_.axisPositions));
+      this.CoordinateSystems = new ObservableCollection<V02_00.ReferenceCoordinateSystem>(
+        __Node.ListClone(node_.coordinateSystems));
       base.FillMembersFrom(node, useVersion);
     }
 
@@ -66,12 +69,16 @@ namespace gdml.Nodes.V01_00 {
     }
 
     /// <summary>
-    /// The base traversal is not called, and only axis positions are visited, through the
-    /// kinematics-specific method; coordinate systems are not visited.
+    /// The base traversal visits the kinematics definitions; then axis positions are visited
+    /// through the kinematics-specific method, and then the coordinate systems.
     /// </summary>
     public override void VisitChildren(Visitors.VisitorBase v) {
+      base.VisitChildren(v);
       foreach(var item in axisPositions) {
         v.Kin_VisitReferenceAxisPosition(item);
+      }
+      foreach(var item in coordinateSystems) {
+        item.Accept(v);
       }
     }
 

@@ -25,9 +25,7 @@ namespace gdml.Nodes.V01_00
         protected _GeometryBase()
             : base()
         {
-            // The constructor value differs from the 0.5 declared on the attribute and on the
-            // property.
-            this.accuracy = 0.1;
+            this.accuracy = 0.5;
         }
 
         public override object Clone()

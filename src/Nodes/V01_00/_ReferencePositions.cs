@@ -51,9 +51,8 @@ namespace gdml.Nodes.V01_00
         public override object Clone()
         {
             _ReferencePositions clone = base.Clone() as _ReferencePositions;
-            // The clone gets its own collection instance, assigned to the field directly instead
-            // of through the KinematicsDefinition setter.
-            clone.kinematicsDefinition = new ObservableCollection<KinematicsDefinition>(ListClone(this.kinematicsDefinition));
+            // The clone gets its own collection instance, through the setter so it is registered.
+            clone.KinematicsDefinition = new ObservableCollection<KinematicsDefinition>(ListClone(this.kinematicsDefinition));
             return clone;
         }
 
