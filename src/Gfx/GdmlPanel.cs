@@ -214,6 +214,7 @@ namespace gdml.Gfx
                 EResult res = _gfx.SetCustomDrawCallback(null, null, null, null);
                 res = _gfx.GetCamera(out _dummyCamera);
                 _dummyCamera?.Dispose();
+                _dummyCamera = null;
                 _gfx.Dispose();
                 _gfx = null;
             }
@@ -749,9 +750,9 @@ namespace gdml.Gfx
             {
                 case NavActions.Rotate:
                     // Movements larger than 50 pixels on the larger of the two components are
-                    // ignored. A jump right after the cursor is set would otherwise spin the view.
-                    // Only positive differences are checked, so large negative jumps still rotate.
-                    if (Math.Max(diff.X, diff.Y) <= 50)  // Circumvents problem with jumping mouse cursor right after SetCursorPosition
+                    // ignored, in either direction. A jump right after the cursor is set would
+                    // otherwise spin the view.
+                    if (Math.Max(Math.Abs(diff.X), Math.Abs(diff.Y)) <= 50)  // Circumvents problem with jumping mouse cursor right after SetCursorPosition
                     {
                         // A vertical mouse move turns about the camera's screen X axis, and a
                         // horizontal move about its screen Y axis. One pixel gives one unit of
@@ -818,16 +819,18 @@ namespace gdml.Gfx
                 case NavActions.MoveOneAxis:
                     if (mp != null)
                     {
-                        double u;
-                        if (CalcMovePlaneIntersection(ptNew, out mp.a, out mp.b, out u))
+                        double a, b, u;
+                        if (CalcMovePlaneIntersection(ptNew, out a, out b, out u))
                         {
-                            // a and b are absolute plane coordinates from the origin P. Because P
-                            // is the origin for linear axes, they are passed as absolute axis
-                            // values.
+                            // a and b are plane coordinates; the linear axes move by their change
+                            // since the last point (the press point at first), so the picked point
+                            // stays under the cursor.
                             if (mp.xA != null)
-                                MoveAxis(mp.xA, mp.a);
+                                MoveAxis(mp.xA, mp.xA.AxisValue + a - mp.a);
                             if (mp.xB != null)
-                                MoveAxis(mp.xB, mp.b);
+                                MoveAxis(mp.xB, mp.xB.AxisValue + b - mp.b);
+                            mp.a = a;
+                            mp.b = b;
                             if (mp.xR != null)
                                 MoveAxis(mp.xR, mp.xR.AxisValue + diff.Y);
                         }
@@ -1274,19 +1277,23 @@ namespace gdml.Gfx
                     EResult er2 = _objectContainer.Add(_renderTree, null, true, out id);
                     MachineNodeBase rootNode;
                     _renderTree.GetRootNode(out rootNode);
-                    SPoint3 ptMin, ptMax;
-                    rootNode.GetBoundingBox(out ptMin, out ptMax);
-                    // A newly created container gets a default front view centred on the model. A
-                    // reused container keeps the current camera.
-                    if (addedObjectContainer)
+                    // A tree without a root node has no box to fit the view to.
+                    if (rootNode != null)
                     {
-                        SPoint3 center = (ptMin + ptMax) / 2;
-                        _dummyCamera.SetLookAt(SVector3.Z_AXIS_NEG, SVector3.Y_AXIS_POS, 1);
-                        EResult e1 = _dummyCamera.SetPosition(center + new SPoint3(0, 0, 1));
-                        EResult e2 = _dummyCamera.SetRotationCenter(center);
-                        ViewBoundingBox(ptMin, ptMax);
+                        SPoint3 ptMin, ptMax;
+                        rootNode.GetBoundingBox(out ptMin, out ptMax);
+                        // A newly created container gets a default front view centred on the
+                        // model. A reused container keeps the current camera.
+                        if (addedObjectContainer)
+                        {
+                            SPoint3 center = (ptMin + ptMax) / 2;
+                            _dummyCamera.SetLookAt(SVector3.Z_AXIS_NEG, SVector3.Y_AXIS_POS, 1);
+                            EResult e1 = _dummyCamera.SetPosition(center + new SPoint3(0, 0, 1));
+                            EResult e2 = _dummyCamera.SetRotationCenter(center);
+                            ViewBoundingBox(ptMin, ptMax);
+                        }
+                        else AdjustView(ptMin, ptMax);
                     }
-                    else AdjustView(ptMin, ptMax);
 
                     // When internal picking is suppressed, no redraw is forced here.
                     if (!IsSuppressInternalPicking)
@@ -1432,8 +1439,8 @@ namespace gdml.Gfx
                     _objectContainer.Clear();
                     _objectContainer.Dispose();
                 }
-                if (_gfx != null) _gfx.Dispose();
-                if (_dummyCamera != null) _dummyCamera.Dispose();
+                if (_gfx != null) { _gfx.Dispose(); _gfx = null; }
+                if (_dummyCamera != null) { _dummyCamera.Dispose(); _dummyCamera = null; }
             }
             base.Dispose(disposing);
         }

@@ -108,13 +108,13 @@ namespace gdml.Plugin
                     // the whole file.
                     foreach (var type in assembly.GetTypes())
                     {
-                        if (typeof(IPluginLoader).IsAssignableFrom(type))
+                        if (typeof(IPluginLoader).IsAssignableFrom(type) && !type.IsAbstract)
                         {
                             IPluginLoader loader = Activator.CreateInstance(type) as IPluginLoader;
                             // Loaders receive the shared lists themselves, so whatever they add or
                             // remove is visible through SearchPath and KnownMacros.
                             loader.CollectMacros(searchPath, knownMacros);
-                            // Only the first loader type found in each assembly is used.
+                            // Only the first concrete loader type found in each assembly is used.
                             break;
                         }
                     }

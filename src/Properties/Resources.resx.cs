@@ -17,7 +17,7 @@ namespace gdml.Properties
         public static string EnumName<E>(E value)
         {
             if (!(value is Enum)) return "";
-            var type = typeof(E);
+            var type = value.GetType();
             var name = $"Enum_{type.Name}_{Enum.GetName(type, value)}";
             return Resources.ResourceManager.GetString( name ) ?? name;
         }

@@ -74,11 +74,7 @@ namespace gdml.Visitors
 
         protected internal virtual void VisitFaceList(FaceList N) { Visit__Node(N); }
 
-        /// <summary>
-        /// Calls Visit_GeometryNodes a second time after Visit_GeometryBase has already called it,
-        /// so an override of that hook runs twice for a face mesh.
-        /// </summary>
-        protected internal virtual void VisitFaceMesh(FaceMesh N) { Visit_GeometryBase(N); Visit_GeometryNodes(N); }
+        protected internal virtual void VisitFaceMesh(FaceMesh N) { Visit_GeometryBase(N); }
 
         protected internal virtual void VisitFixture(Fixture N) { Visit_Parent(N); }
 

@@ -7,7 +7,15 @@ using gdml.Plugin;
 namespace TestPlugin
 {
 	/// <summary>
-	/// The loader CollectMacros uses: it is the first loader type of this assembly.
+	/// An abstract loader ahead of the others, which CollectMacros passes over.
+	/// </summary>
+	public abstract class LoaderBase : IPluginLoader
+	{
+		public abstract void CollectMacros(IList<string> searchPath, IDictionary<string, IMacro> knownMacros);
+	}
+
+	/// <summary>
+	/// The loader CollectMacros uses: it is the first concrete loader type of this assembly.
 	/// </summary>
 	public class CubeMacroLoader : IPluginLoader
 	{

@@ -32,6 +32,13 @@ namespace gdml.Tests
 			return new GdmlLoader(GdmlVersion.V02_00).ReadNode(doc.DocumentElement, null, typeof(__Node));
 		}
 
+		/// <summary>Counts the calls of the geometry hook.</summary>
+		private class GeometryHook : VisitorBase
+		{
+			public int Calls;
+			protected override void Visit_GeometryNodes(_GeometryNodes N) { Calls++; }
+		}
+
 		private static string Write(__Node node)
 		{
 			var text = new StringWriter();
@@ -133,6 +140,15 @@ namespace gdml.Tests
 			Assert.True(new Find<V02.KinematicsEndReference>().Apply(data, false));
 			Assert.True(new Find<V02.ReferenceCoordinateSystem>().Apply(data, false));
 			Assert.True(new Find<V02.CoordinateSystems>().Apply(data, false));
+
+			// The positions of a reference coordinate system are its children.
+			var system = new V02.ReferenceCoordinateSystem();
+			system.ReferenceCoordinatePositions.Add(new V02.ReferenceCoordinatePosition());
+			Assert.True(new Find<V02.ReferenceCoordinatePosition>().Apply(system, true));
+			// The geometry hook runs once for a face mesh.
+			var hook = new GeometryHook();
+			new FaceMesh().Accept(hook);
+			Assert.Equal(1, hook.Calls);
 		}
 
 		[Fact]
@@ -145,7 +161,8 @@ namespace gdml.Tests
 			v1.Machine.Child = axis;
 
 			var v2 = __Node.Convert<V02.MachineDefinition>(GdmlVersion.V02_00, v1);
-			Assert.IsType<V02.RotationAxis>(((LinearAxis)v2.Machine.Child).Children.Single());
+			var rotation = Assert.IsType<V02.RotationAxis>(((LinearAxis)v2.Machine.Child).Children.Single());
+			Assert.Equal(GdmlVersion.V02_00, rotation.GdmlVersion);
 			Assert.NotSame(axis, v2.Machine.Child);
 			Assert.Same(v2.Machine, ((__Node)v2.Machine.Child).Parent);
 			Assert.Equal(Write(v1), Write(v2));
@@ -161,6 +178,10 @@ namespace gdml.Tests
 			Assert.NotNull(convertedData.CoordinateSystems);
 			Assert.Single(convertedData.ReferencePositions.CoordinateSystems);
 			Assert.Equal(2.5, __Node.Convert<Fixture>(GdmlVersion.V02_00, new Fixture { ClampDistance = 2.5 }).ClampDistance);
+
+			var info = new V02.MachineInfo { Overrides = new V02.Overrides() };
+			info.Overrides.PropertyChanges.Add(new V02.BoolPropertyChange());
+			Assert.Single(__Node.Convert<V02.MachineInfo>(GdmlVersion.V02_00, info).Overrides.PropertyChanges);
 		}
 
 		[Fact]

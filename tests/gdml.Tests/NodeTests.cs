@@ -5,6 +5,7 @@ using System.Linq;
 using gdml.Nodes;
 using gdml.Nodes.V01_00;
 using Xunit;
+using V02 = gdml.Nodes.V02_00;
 
 namespace gdml.Tests
 {
@@ -86,21 +87,37 @@ namespace gdml.Tests
 			Assert.Equal("ACME", definition["vendor"]);
 
 			var positions = new ReferencePositions();
-			positions.CoordinateSystems.Add(new gdml.Nodes.V02_00.ReferenceCoordinateSystem());
-			positions.AxisPositions.Add(new gdml.Nodes.V02_00.ReferenceAxisPosition());
+			positions.CoordinateSystems.Add(new V02.ReferenceCoordinateSystem());
+			positions.AxisPositions.Add(new V02.ReferenceAxisPosition());
 			positions.KinematicsDefinition.Add(new KinematicsDefinition());
 			var positionsClone = (ReferencePositions)positions.Clone();
 			positionsClone.CoordinateSystems.Clear();
 			Assert.Single(positions.CoordinateSystems);
 			Assert.Same(positionsClone, positionsClone.AxisPositions[0].Parent);
 			Assert.Same(positionsClone, positionsClone.KinematicsDefinition[0].Parent);
+
+			var info = new V02.DocumentInfo { EncryptedBy = new V02.EncryptedBy() };
+			var infoClone = (V02.DocumentInfo)info.Clone();
+			Assert.NotSame(info.EncryptedBy, infoClone.EncryptedBy);
+			Assert.Same(infoClone, infoClone.EncryptedBy.Parent);
+			var machineInfo = (V02.MachineInfo)new V02.MachineInfo { Overrides = new V02.Overrides() }.Clone();
+			Assert.Same(machineInfo, machineInfo.Overrides.Parent);
+		}
+
+		[Fact]
+		public void AnApplicationNodeIsBuiltInAHostWithoutAnEntryAssembly()
+		{
+			// A new application domain runs no program of its own.
+			AppDomain host = AppDomain.CreateDomain("host", null, AppDomain.CurrentDomain.SetupInformation);
+			try { host.DoCallBack(() => new V02.Application()); }
+			finally { AppDomain.Unload(host); }
 		}
 
 		[Fact]
 		public void BothDocumentRootsAreRefusedALicence()
 		{
 			Assert.Throws<LicenseException>(() => new gdml.Nodes.V01_00.GDML());
-			Assert.Throws<LicenseException>(() => new gdml.Nodes.V02_00.GDML());
+			Assert.Throws<LicenseException>(() => new V02.GDML());
 		}
 	}
 }

@@ -89,6 +89,10 @@ namespace gdml.Tests
 			panel.RenderTree = new RenderTree(root);
 			panel.Key(Keys.H);
 			Assert.Equal(3 * Math.Sqrt(300) / 2, SPoint3.Distance(center, panel.Camera.Position), 6);
+
+			// A tree without a root node is taken, with an empty box.
+			panel.RenderTree = new RenderTree(null);
+			Assert.True(panel.BoundingBox.IsEmpty);
 		}
 
 		[Fact]
@@ -141,7 +145,8 @@ namespace gdml.Tests
 		public void TheNavigationSchemaTurnsALeftDragOnTheShapeIntoAnAxisMove()
 		{
 			var moves = new List<double>();
-			panel.AxisMoved += (s, e) => { Assert.Same(axis, e.Axis); moves.Add(e.NewValue); };
+			// The handler applies the value, as the program showing the control does.
+			panel.AxisMoved += (s, e) => { Assert.Same(axis, e.Axis); moves.Add(e.NewValue); axis.AxisValue = e.NewValue; };
 			PointF press = Pixel(new SPoint3(5, 5, 10));
 			SPoint3 pos = panel.Camera.Position;
 
@@ -159,16 +164,17 @@ namespace gdml.Tests
 			panel.Key(Keys.H);
 			pos = panel.Camera.Position;
 
-			// The drag plane holds the axis; the value is the plane's X under the cursor, held
-			// inside 0..5, and only reported: the axis keeps its value.
+			// The drag plane holds the axis; the axis moves by the cursor's travel along X from the
+			// press at X 5, held inside 0..5.
+			press = Pixel(new SPoint3(5, 5, 0));
 			panel.Mouse(MouseButtons.Left, press, -1);
-			foreach (double x in new[] { 3.0, 7.0, -2.0 })
+			foreach (double x in new[] { 6.0, 8.0, 20.0, -10.0 })
 				panel.Mouse(MouseButtons.Left, Pixel(new SPoint3(x, 5, 0)), 0);
 			panel.Mouse(MouseButtons.Left, press, 1);
-			Assert.Equal(3, moves.Count);
-			Assert.InRange(moves[0], 2.9, 3.1);
-			Assert.Equal(new[] { 5.0, 0.0 }, moves.GetRange(1, 2));
-			Assert.Equal(0, axis.AxisValue);
+			Assert.Equal(4, moves.Count);
+			Assert.InRange(moves[0], 0.9, 1.1);
+			Assert.InRange(moves[1], 2.9, 3.1);
+			Assert.Equal(new[] { 5.0, 0.0 }, moves.GetRange(2, 2));
 			Assert.Equal(pos, panel.Camera.Position);
 
 			// Off the shape nothing is picked, so nothing moves; a right drag no longer zooms.
@@ -181,7 +187,7 @@ namespace gdml.Tests
 			panel.Mouse(MouseButtons.Right, press, 1);
 			panel.Camera.GetViewHeight(out double height2);
 			Assert.Equal(height, height2);
-			Assert.Equal(3, moves.Count);
+			Assert.Equal(4, moves.Count);
 		}
 	}
 }

@@ -29,11 +29,11 @@ namespace gdml.Nodes.V02_00
         public Application() : base()
         {
             // Name and version come from the entry assembly, so they describe the running program,
-            // not this library.
+            // not this library. A host without a managed entry assembly leaves the version null.
             System.Reflection.Assembly thisAssembly = System.Reflection.Assembly.GetEntryAssembly();
             
-            object[] attributes = thisAssembly.GetCustomAttributes(typeof(System.Reflection.AssemblyProductAttribute), false);
-            // Product falls back to an empty string when the entry assembly has no
+            object[] attributes = thisAssembly?.GetCustomAttributes(typeof(System.Reflection.AssemblyProductAttribute), false) ?? new object[0];
+            // Product falls back to an empty string when there is no entry assembly or it has no
             // AssemblyProductAttribute.
             if (attributes.Length > 0)
                 this.name = (attributes[0] as System.Reflection.AssemblyProductAttribute).Product;
@@ -41,7 +41,7 @@ namespace gdml.Nodes.V02_00
                 this.name = "";
 
             // Full four-part version string, e.g. 1.2.0.0.
-            this.version = thisAssembly.GetName().Version.ToString();
+            this.version = thisAssembly?.GetName().Version.ToString();
         }
 
         #endregion

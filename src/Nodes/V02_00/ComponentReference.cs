@@ -133,9 +133,8 @@ namespace gdml.Nodes.V02_00
             string fileName = Path.Combine(baseDir, CurrentFile);
             GdmlFileInfo gfi = new GdmlFileInfo(fileName);
             GdmlFile.SaveToFile(gdml, gfi, null);
-            // This key must be built like the lookup key, which comes from a full path; a relative
-            // fileName will not match it.
-            string uch = fileName.ToLowerInvariant();
+            // This key is built like the lookup key, from the full path.
+            string uch = Path.GetFullPath(fileName).ToLowerInvariant();
             gdmlCache.Remove(uch);
         }
 

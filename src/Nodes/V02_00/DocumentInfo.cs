@@ -158,6 +158,7 @@ namespace gdml.Nodes.V02_00
             info.CreatedBy = SafeClone(this.createdBy);
             info.modified = this.modified;
             info.ModifiedBy = SafeClone(this.modifiedBy);
+            info.EncryptedBy = SafeClone(this.encryptedBy);
             info.thumbnail = this.thumbnail;
             info.DefaultView = SafeClone(this.defaultView);
             // Keywords and annotations get new collections holding cloned items, so editing the
@@ -177,8 +178,7 @@ namespace gdml.Nodes.V02_00
         {
             get 
             { 
-                // This node reports V01_00 even though it sits in the V02_00 namespace.
-                return IO.GdmlVersion.V01_00; 
+                return IO.GdmlVersion.V02_00; 
             }
         }
 

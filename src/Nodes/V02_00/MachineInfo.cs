@@ -47,6 +47,7 @@ namespace gdml.Nodes.V02_00
             if (!(node is MachineInfo n)) throw new InvalidCastException();
             machineType = n.machineType;
             machineId = n.machineId;
+            Overrides = SafeClone(n.overrides);
         }
 
         public override void Accept(VisitorBase v)
@@ -59,6 +60,6 @@ namespace gdml.Nodes.V02_00
 
         public MachineType MachineType { get => machineType; set => machineType = value; }
         public string MachineId { get => machineId; set => machineId = value; }
-        public Overrides Overrides { get => overrides; set => overrides = value; }
+        public Overrides Overrides { get => overrides; set => SetElement(ref overrides, value); }
     }
 }

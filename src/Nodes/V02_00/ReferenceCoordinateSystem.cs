@@ -58,11 +58,13 @@ namespace gdml.Nodes.V02_00
         }
 
         /// <summary>
-        /// Positions are not visited as children here, unlike the sweep nodes' profiles.
+        /// The positions are visited as children, like the sweep nodes' profiles.
         /// </summary>
         public override void VisitChildren(VisitorBase v)
         {
             base.VisitChildren(v);
+            foreach (var position in this.referenceCoordinatePositions)
+                position.Accept(v);
         }
 
         #region GDML member

@@ -40,10 +40,7 @@ namespace gdml.Nodes.V02_00
             return res;
         }
 
-        /// <summary>
-        /// Reports V01_00 even though the type is declared in the V02_00 namespace.
-        /// </summary>
-        public override GdmlVersion GdmlVersion => GdmlVersion.V01_00;
+        public override GdmlVersion GdmlVersion => GdmlVersion.V02_00;
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
