@@ -776,7 +776,7 @@ namespace gdml.Gfx
                     // produce a large roll.
                     double angleOld = Math.Atan2(_ptMouseOld.Y - ptOrigin.Y, _ptMouseOld.X - ptOrigin.X);
                     double rotZ = (Math.Atan2(ptNew.Y - ptOrigin.Y, ptNew.X - ptOrigin.X) - angleOld) * 180 / Math.PI;
-                    SVector3 axisZ = new SVector3(0, 0, 1);
+                    SVector3 axisZ = SVector3.Z_AXIS_POS;
                     axisZ.Rotate(rot, winkel);
                     EResult er3 = cam.RotateAroundRotationCenter(axisZ, rotZ);
                     Redraw();
