@@ -1391,7 +1391,7 @@ namespace gdml.Gfx
             // of 0 maps to the near plane and 1 to the far plane.
             glu.UnProject(ptWin.X, _glViewport[3] - ptWin.Y, distance, _glModelMatrix, _glProjMatrix, _glViewport, out x, out y, out z);
 
-            return new SPoint3(x, y, z); ;
+            return new SPoint3(x, y, z);
         }
 
         // Method to convert 3D to 2D using glProject
