@@ -1037,9 +1037,9 @@ namespace gdml.Gfx
                     {
                         SPoint3 axisPlane = (ptMin + ptMax) / 2;
                         SVector3 direct;
-                        SVector3 angl;
+                        SVector3 up;
                         double lookAtDist;
-                        cam.GetLookAt(out direct, out angl, out lookAtDist);
+                        cam.GetLookAt(out direct, out up, out lookAtDist);
                         EResult e4 = cam.SetPosition(axisPlane - (SPoint3)(direct * -lookAtDist));
                         ViewBoundingBox(ptMin, ptMax);
                     }
@@ -1159,11 +1159,11 @@ namespace gdml.Gfx
             SPoint3 center = (ptMin + ptMax) / 2;
 
             SVector3 dir;
-            SVector3 winkel;
+            SVector3 up;
             double look;
             Camera cam;
             er = _gfx.GetCamera(out cam);
-            er = cam.GetLookAt(out dir, out winkel, out look);
+            er = cam.GetLookAt(out dir, out up, out look);
             cam.SetPosition(center - (SPoint3)(dir * -look));
             ViewBoundingBox(ptMin, ptMax);
         }
@@ -1308,16 +1308,16 @@ namespace gdml.Gfx
             EResult er1 = _gfx.GetCamera(out cam);
 
             SVector3 direction;
-            SVector3 angle;
+            SVector3 up;
             double dist;
-            EResult er4 = cam.GetLookAt(out direction, out angle, out dist);
+            EResult er4 = cam.GetLookAt(out direction, out up, out dist);
             SPoint3 point;
             EResult er2 = cam.GetPosition(out point);
             SPoint3 rotationCenter;
             EResult er3 = cam.GetRotationCenter(out rotationCenter);
 
             ViewBoundingBox(ptMin, ptMax);
-            cam.SetLookAt(direction, angle, dist);
+            cam.SetLookAt(direction, up, dist);
             cam.SetPosition(point);
             EResult er5 = cam.SetRotationCenter(rotationCenter);
             Redraw();
