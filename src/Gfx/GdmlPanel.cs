@@ -809,9 +809,9 @@ namespace gdml.Gfx
                 case NavActions.Zoom:
                     // Vertical drag zooms. For example, diff.Y = 10 with unit 2 gives -0.2, and
                     // ZoomByFactor then zooms by 1/1.2.
-                    double winkelZ = diff.Y;
-                    winkelZ *= unit * -0.01;
-                    ZoomByFactor(winkelZ);
+                    double zoomDelta = diff.Y;
+                    zoomDelta *= unit * -0.01;
+                    ZoomByFactor(zoomDelta);
                     Redraw();
                     break;
 
