@@ -1035,12 +1035,12 @@ namespace gdml.Gfx
                     }
                     else
                     {
-                        SPoint3 axisPlane = (ptMin + ptMax) / 2;
+                        SPoint3 center = (ptMin + ptMax) / 2;
                         SVector3 direct;
                         SVector3 up;
                         double lookAtDist;
                         cam.GetLookAt(out direct, out up, out lookAtDist);
-                        EResult e4 = cam.SetPosition(axisPlane - (SPoint3)(direct * -lookAtDist));
+                        EResult e4 = cam.SetPosition(center - (SPoint3)(direct * -lookAtDist));
                         ViewBoundingBox(ptMin, ptMax);
                     }
                     Redraw();
