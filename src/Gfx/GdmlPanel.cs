@@ -791,10 +791,8 @@ namespace gdml.Gfx
                         double distance;
                         SPoint2 pt2d = FastConvert3Dto2D(_pickResult.Position, out distance);
                         // move object instead of viewing direction
-                        SPoint2 ptOld = _ptMouseOld;
-                        SPoint2 ptNew2 = ptNew;
-                        SPoint3 p1 = FastConvert2Dto3D(ptOld, distance);
-                        SPoint3 p2 = FastConvert2Dto3D(ptNew2, distance);
+                        SPoint3 p1 = FastConvert2Dto3D(_ptMouseOld, distance);
+                        SPoint3 p2 = FastConvert2Dto3D(ptNew, distance);
                         SPoint3 delta = p1 - p2;
                         cam.Translate((SVector3)delta);
                     }
