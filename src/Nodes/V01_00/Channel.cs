@@ -87,29 +87,29 @@ namespace gdml.Nodes.V01_00
             {
                 KinematicsDefinitions.Add(gdmlLoader.ReadNode(e, null, typeof(KinematicsDefinition)) as KinematicsDefinition);
             }
-            const string react_KinematicsPosition_xml = "KinematicsPosition"; var react_KinematicsPosition_value = xmlElement.SelectSingleNode(react_KinematicsPosition_xml) as XmlElement;
-            if (react_KinematicsPosition_value != null)
+            var kinematicsPositionElement = xmlElement.SelectSingleNode("KinematicsPosition") as XmlElement;
+            if (kinematicsPositionElement != null)
             {
                 InitialKinematics = null;
-                const string react_InitialKinematics_xml = "InitialKinematics"; var react_InitialKinematics_value = react_KinematicsPosition_value.SelectSingleNode(react_InitialKinematics_xml) as XmlElement;
-                if (react_InitialKinematics_value != null)
+                var initialKinematicsElement = kinematicsPositionElement.SelectSingleNode("InitialKinematics") as XmlElement;
+                if (initialKinematicsElement != null)
                 {
                     // If PreferedKinematics also exists, the next block overwrites this value, so
                     // the preferred position wins.
-                    InitialKinematics = gdmlLoader.ReadNode(react_InitialKinematics_value, null, typeof(_InitialKinematics)) as _InitialKinematics;
+                    InitialKinematics = gdmlLoader.ReadNode(initialKinematicsElement, null, typeof(_InitialKinematics)) as _InitialKinematics;
                 }
-                const string react_PreferedKinematics_xml = "PreferedKinematics"; var react_PreferedKinematics_value = react_KinematicsPosition_value.SelectSingleNode(react_PreferedKinematics_xml) as XmlElement;
-                if (react_PreferedKinematics_value != null)
+                var preferedKinematicsElement = kinematicsPositionElement.SelectSingleNode("PreferedKinematics") as XmlElement;
+                if (preferedKinematicsElement != null)
                 {
-                    InitialKinematics = gdmlLoader.ReadNode(react_PreferedKinematics_value, null, typeof(_InitialKinematics)) as _InitialKinematics;
+                    InitialKinematics = gdmlLoader.ReadNode(preferedKinematicsElement, null, typeof(_InitialKinematics)) as _InitialKinematics;
                 }
             }
-            const string react_Configuration_xml = "Configuration"; var react_Configuration_value = xmlElement.SelectSingleNode(react_Configuration_xml) as XmlElement;
-            if (react_Configuration_value != null)
+            var configurationElement = xmlElement.SelectSingleNode("Configuration") as XmlElement;
+            if (configurationElement != null)
             {
                 // Assigns the field directly and skips the SetElement bookkeeping that the
                 // Configuration setter runs.
-                configuration = gdmlLoader.ReadNode(react_Configuration_value, null, typeof(CtrlConfiguration)) as CtrlConfiguration;
+                configuration = gdmlLoader.ReadNode(configurationElement, null, typeof(CtrlConfiguration)) as CtrlConfiguration;
             }
         }
 
