@@ -50,10 +50,10 @@ namespace gdml.Nodes.V01_00
         {
             // Assumes the source is an AdapterEntry; any other node type gives null here and the
             // next line throws.
-            var d = node as AdapterEntry;
+            var source = node as AdapterEntry;
             {
-                index = d.index;
-                nodeName = d.nodeName;
+                index = source.index;
+                nodeName = source.nodeName;
             }
             base.FillMembersFrom(node, newVersion);
         }

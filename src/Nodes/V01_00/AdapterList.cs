@@ -43,11 +43,11 @@ namespace gdml.Nodes.V01_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            var b = node as AdapterList;
+            var source = node as AdapterList;
             {
                 // Converts each node to the target version rather than copying references from the
                 // source list.
-                Nodes = ConvertList<CtrlNode>(useVersion, b.Nodes);
+                Nodes = ConvertList<CtrlNode>(useVersion, source.Nodes);
             }
             base.FillMembersFrom(node, useVersion);
         }

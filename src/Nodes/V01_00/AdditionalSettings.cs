@@ -68,15 +68,15 @@ namespace gdml.Nodes.V01_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            var d = node as AdditionalSettings;
+            var source = node as AdditionalSettings;
             {
-                SolutionSelectionRules = Convert<SolutionSelectionRules>(useVersion, d.SolutionSelectionRules);
-                AxisUsage = ConvertList<gdml.Nodes.V02_00.AxisUsage>(useVersion, d.AxisUsage);
-                CoordinateMapping = ConvertList<gdml.Nodes.V02_00.CoordinateMapping>(useVersion, d.CoordinateMapping);
+                SolutionSelectionRules = Convert<SolutionSelectionRules>(useVersion, source.SolutionSelectionRules);
+                AxisUsage = ConvertList<gdml.Nodes.V02_00.AxisUsage>(useVersion, source.AxisUsage);
+                CoordinateMapping = ConvertList<gdml.Nodes.V02_00.CoordinateMapping>(useVersion, source.CoordinateMapping);
                 // Unlike the rules and the lists, the start and end references are cloned and not
                 // converted, so they stay V02_00 nodes.
-                KinematicsStartReference = SafeClone<gdml.Nodes.V02_00.KinematicsStartReference>(d.kinematicsStartReference);
-                KinematicsEndReference = SafeClone<gdml.Nodes.V02_00.KinematicsEndReference>(d.kinematicsEndReference);
+                KinematicsStartReference = SafeClone<gdml.Nodes.V02_00.KinematicsStartReference>(source.kinematicsStartReference);
+                KinematicsEndReference = SafeClone<gdml.Nodes.V02_00.KinematicsEndReference>(source.kinematicsEndReference);
             }
             base.FillMembersFrom(node, useVersion);
         }

@@ -43,9 +43,9 @@ namespace gdml.Nodes.V01_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            var c = node as Channel;
+            var source = node as Channel;
             {
-                Configuration = Convert<CtrlConfiguration>(useVersion, c.configuration);
+                Configuration = Convert<CtrlConfiguration>(useVersion, source.configuration);
             }
             base.FillMembersFrom(node, useVersion);
         }

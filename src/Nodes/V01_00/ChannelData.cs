@@ -39,10 +39,10 @@ namespace gdml.Nodes.V01_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            var c = node as ChannelData;
+            var source = node as ChannelData;
             {
                 // Each channel is converted to the target version one at a time.
-                Channels = ConvertList<Channel>(useVersion, c.Channels);
+                Channels = ConvertList<Channel>(useVersion, source.Channels);
             }
             base.FillMembersFrom(node, useVersion);
         }

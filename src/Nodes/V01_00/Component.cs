@@ -52,10 +52,10 @@ namespace gdml.Nodes.V01_00
         {
             // Assumes the source is a Component; any other type gives null here and the copy then
             // throws.
-            var e = node as Component;
+            var source = node as Component;
             {
-                componentName = e.componentName;
-                channelComponentName = e.channelComponentName;
+                componentName = source.componentName;
+                channelComponentName = source.channelComponentName;
             }
             base.FillMembersFrom(node, useVersion);
         }

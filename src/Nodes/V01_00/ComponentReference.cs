@@ -126,14 +126,14 @@ namespace gdml.Nodes.V01_00
 		/// <param name="useVersion">gdml version</param>
 		internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
 		{
-			ComponentReference V = node as ComponentReference;
-			id = V.id;
-			referencedFile = V.referencedFile;
-			referencedComponent = V.referencedComponent;
-			currentFile = V.currentFile;
-			currentComponent = V.currentComponent;
+			ComponentReference source = node as ComponentReference;
+			id = source.id;
+			referencedFile = source.referencedFile;
+			referencedComponent = source.referencedComponent;
+			currentFile = source.currentFile;
+			currentComponent = source.currentComponent;
 			// Uses the property so the converted component replaces the current one.
-			MachineComponent = Convert(useVersion, V.MachineComponent);
+			MachineComponent = Convert(useVersion, source.MachineComponent);
 			base.FillMembersFrom(node, useVersion);
 		}
 

@@ -60,11 +60,11 @@ namespace gdml.Nodes.V01_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            var f = node as CtrlAxis;
+            var source = node as CtrlAxis;
             {
-                softLowerLimit = f.softLowerLimit;
-                softUpperLimit = f.softUpperLimit;
-                fullStopTime = f.fullStopTime;
+                softLowerLimit = source.softLowerLimit;
+                softUpperLimit = source.softUpperLimit;
+                fullStopTime = source.fullStopTime;
             }
             base.FillMembersFrom(node, useVersion);
         }

@@ -46,10 +46,10 @@ namespace gdml.Nodes.V01_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            var c = node as CtrlConfiguration;
+            var source = node as CtrlConfiguration;
             {
                 // Parameters are converted to the target version, not shared with the source.
-                Parameters = ConvertList<Parameter>(useVersion, c.Parameters);
+                Parameters = ConvertList<Parameter>(useVersion, source.Parameters);
             }
             base.FillMembersFrom(node, useVersion);
         }
