@@ -380,9 +380,8 @@ namespace gdml.Nodes.V01_00
 					result.gdml = GdmlFile.LoadFromFile(filename, out gdmlVersion) as GDML;
                                         result.lastModified = DateTime.UtcNow;
 					// Anything other than a V01_00 GDML document is treated as an error.
-					if (gdmlVersion == GdmlVersion.V01_00 && result.gdml != null)
-					{}
-					else throw new ApplicationException();
+					if (gdmlVersion != GdmlVersion.V01_00 || result.gdml == null)
+						throw new ApplicationException();
 					gdmlCache[filename] = result;
 				}
 				catch (Exception ex)
