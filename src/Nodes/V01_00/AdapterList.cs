@@ -17,7 +17,7 @@ namespace gdml.Nodes.V01_00
     [Serializable]
     public class AdapterList : __Node, _MagazineSetup, ICloneable, IAccepting
     {
-        [GDMLElement(MinOccurrence = 1, MaxOccurrence = unchecked((uint)(-1)))]
+        [GDMLElement(MinOccurrence = 1, MaxOccurrence = uint.MaxValue)]
         private ObservableCollection<CtrlNode> nodes = default(ObservableCollection<CtrlNode>);
 
         public AdapterList () : base()

@@ -24,10 +24,10 @@ namespace gdml.Nodes.V01_00
         [GDMLElement(MinOccurrence = 1, MaxOccurrence = 8)]
         private SolutionSelectionRules solutionSelectionRules = default(SolutionSelectionRules);
 
-        [GDMLElement(MinOccurrence = 0, MaxOccurrence = unchecked((uint)(-1)))]
+        [GDMLElement(MinOccurrence = 0, MaxOccurrence = uint.MaxValue)]
         private ObservableCollection<gdml.Nodes.V02_00.AxisUsage> axisUsage = default(ObservableCollection<gdml.Nodes.V02_00.AxisUsage>);
 
-        [GDMLElement(MinOccurrence = 0, MaxOccurrence = unchecked((uint)(-1)))]
+        [GDMLElement(MinOccurrence = 0, MaxOccurrence = uint.MaxValue)]
         private ObservableCollection<gdml.Nodes.V02_00.CoordinateMapping> coordinateMapping = default(ObservableCollection<gdml.Nodes.V02_00.CoordinateMapping>);
 
         [GDMLElement(MinOccurrence = 0, MaxOccurrence = 1)]

@@ -15,7 +15,7 @@ namespace gdml.Nodes.V01_00
     {
         #region Fields
 
-        [GDMLElement(1, 0xFFFFFFFFu)]
+        [GDMLElement(1, uint.MaxValue)]
         private ObservableCollection<AliasPair> aliasPairs;
 
         #endregion Fields

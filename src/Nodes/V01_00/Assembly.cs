@@ -23,7 +23,7 @@ namespace gdml.Nodes.V01_00
         /// Maximum occurance: <see cref="unbounded"/>
         /// </para>
         /// </summary>
-        [GDMLElement(0u, 0xFFFFFFFFu)]
+        [GDMLElement(0u, uint.MaxValue)]
         private ObservableCollection<Reference> references;
 
         #endregion Fields

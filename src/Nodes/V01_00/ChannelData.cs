@@ -14,7 +14,7 @@ namespace gdml.Nodes.V01_00
     [Serializable]
     public class ChannelData : __Node
     {
-        [GDMLElement(MinOccurrence = 1, MaxOccurrence = unchecked((uint)(-1)))]
+        [GDMLElement(MinOccurrence = 1, MaxOccurrence = uint.MaxValue)]
         private ObservableCollection<Channel> channels = default(ObservableCollection<Channel>);
 
         public ChannelData () : base()

@@ -34,7 +34,7 @@ namespace gdml.Nodes.V01_00
         /// <summary>
         /// Holds the fixture parts which should be checked for collision during simulation.
         /// </summary>
-        [GDMLElement(0u, 0xFFFFFFFFu)]
+        [GDMLElement(0u, uint.MaxValue)]
         private ObservableCollection<_Obstacle> obstacles;
 
         /// <summary>
