@@ -45,7 +45,7 @@ namespace gdml.Nodes.V01_00
       Annotation annotation = base.Clone() as Annotation;
       annotation.name = this.name;
       annotation.text = this.text;
-      return (object) annotation;
+      return annotation;
     }
 
     public override GdmlVersion GdmlVersion => GdmlVersion.V01_00;

@@ -20,14 +20,14 @@ namespace gdml.Nodes.V01_00 {
     /// <summary>
     /// Optional; default: true.
     /// </summary>
-    [GDMLAttribute((bool)true, Use = Use.Optional)]
+    [GDMLAttribute(true, Use = Use.Optional)]
     private bool includeStartNode;
     [GDMLAttribute(Use = Use.Required)]
     private string endNodeName;
     /// <summary>
     /// Optional; default: true.
     /// </summary>
-    [GDMLAttribute((bool)true, Use = Use.Optional)]
+    [GDMLAttribute(true, Use = Use.Optional)]
     private bool includeEndNode;
 
     /// <summary>

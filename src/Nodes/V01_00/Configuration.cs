@@ -32,7 +32,7 @@ namespace gdml.Nodes.V01_00
     {
       // The default name uses the node ID, for example "Configuration7", so new configurations get
       // distinct names.
-      this.configurationName = string.Format("Configuration{0}", (object) this.NodeID);
+      this.configurationName = string.Format("Configuration{0}", this.NodeID);
       this.Alias = new Alias();
       this.Assembly = new Assembly();
       this.CollisionData = new CollisionData();
@@ -46,11 +46,11 @@ namespace gdml.Nodes.V01_00
     static Configuration()
     {
       Configuration.Empty = new Configuration();
-      Configuration.Empty.Alias = (Alias) null;
-      Configuration.Empty.Assembly = (Assembly) null;
-      Configuration.Empty.CollisionData = (CollisionData) null;
+      Configuration.Empty.Alias = null;
+      Configuration.Empty.Assembly = null;
+      Configuration.Empty.CollisionData = null;
       Configuration.Empty.ConfigurationName = Resources.MSG_NoConfig;
-      Configuration.Empty.ViewList = (ViewList) null;
+      Configuration.Empty.ViewList = null;
     }
 
     public override object Clone()
@@ -63,7 +63,7 @@ namespace gdml.Nodes.V01_00
       configuration.Assembly = __Node.SafeClone<Assembly>(this.assembly);
       configuration.CollisionData = __Node.SafeClone<CollisionData>(this.collisionData);
       configuration.ViewList = __Node.SafeClone<ViewList>(this.views);
-      return (object) configuration;
+      return configuration;
     }
 
     public override GdmlVersion GdmlVersion => GdmlVersion.V01_00;

@@ -116,7 +116,7 @@ namespace gdml.Nodes.V01_00
         /// </summary>
         [Editor(typeof(NullableColorEditor), typeof(UITypeEditor))]
         [TypeConverter(typeof(NullableColorConverter))]
-        [DefaultValue((string)null)]
+        [DefaultValue(null)]
         public Color? Ambient
         {
             get { return this.ambient; }
