@@ -155,8 +155,7 @@ namespace gdml.Nodes.V01_00
         {
             // Copies the sequence into a new collection at call time, so later changes to the
             // source do not reach this node; a null argument throws ArgumentNullException.
-            ObservableCollection<_Obstacle> test = new ObservableCollection<_Obstacle>(enumerable);
-            _ = SetAbstractElementCollection(ref this.permanentCollisions, test);
+            _ = SetAbstractElementCollection(ref this.permanentCollisions, new ObservableCollection<_Obstacle>(enumerable));
         }
 
         #endregion Other Methods

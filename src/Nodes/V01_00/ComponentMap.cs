@@ -20,8 +20,7 @@ namespace gdml.Nodes.V01_00
 
         public override object Clone()
         {
-            var c = (ComponentMap)base.Clone();
-            return c;
+            return (ComponentMap)base.Clone();
         }
 
         public override GdmlVersion GdmlVersion
