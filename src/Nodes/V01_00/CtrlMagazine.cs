@@ -140,8 +140,8 @@ namespace gdml.Nodes.V01_00
             xmlWriter.WriteStartElement("Magazine");
             // A null name is written as an empty attribute instead of the attribute being left
             // out.
-            xmlWriter.WriteAttributeString("nodeName", this.NodeName?.ToString() ?? "");
-            xmlWriter.WriteAttributeString("componentName", this.ComponentName?.ToString() ?? "");
+            xmlWriter.WriteAttributeString("nodeName", this.NodeName ?? "");
+            xmlWriter.WriteAttributeString("componentName", this.ComponentName ?? "");
             foreach (Access access in this.Accesses)
             {
                 gdmlSaver.WriteNode(access, null, xmlWriter);
