@@ -67,7 +67,7 @@ namespace gdml.Nodes.V01_00
 
             foreach (AliasPair ap in this.aliasPairs)
             {
-                ((IAccepting)ap).Accept(v);
+                ap.Accept(v);
             }
         }
 

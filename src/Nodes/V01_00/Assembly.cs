@@ -88,7 +88,7 @@ namespace gdml.Nodes.V01_00
 
             foreach (Reference reference in this.references)
             {
-                ((IAccepting)reference).Accept(v);
+                reference.Accept(v);
             }
         }
 
