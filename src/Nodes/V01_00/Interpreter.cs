@@ -19,7 +19,7 @@ namespace gdml.Nodes.V01_00
         ///<summary>
         ///<para>Parameters. This list might be empty but this node is required in the gdml file</para>
         ///</summary>
-        [GDMLElement(MinOccurrence = 0, MaxOccurrence = unchecked((uint)(-1)))]
+        [GDMLElement(MinOccurrence = 0, MaxOccurrence = uint.MaxValue)]
         private ObservableCollection<Parameter> parameters = default(ObservableCollection<Parameter>);
 
         public Interpreter () : base()
