@@ -123,7 +123,7 @@ namespace gdml.Nodes.V01_00
 		/// <summary>
 		/// Member for the clampDistance attribute.
 		/// </summary>
-		[GDMLAttribute((double)0.0d)]
+		[GDMLAttribute(0.0d)]
 		double clampDistance;
 
 		/// <summary>

@@ -63,7 +63,7 @@ namespace gdml.Nodes.V01_00
 		/// <summary>
 		/// Member for the clampOpen attribut.
 		/// </summary>
-		[GDMLAttribute((double)0.0d)]
+		[GDMLAttribute(0.0d)]
 		private  double clampOpen;
 
 		/// <summary>
@@ -78,7 +78,7 @@ namespace gdml.Nodes.V01_00
 		/// <summary>
 		/// Member for the clampClosed attribute.
 		/// </summary>
-		[GDMLAttribute((double)0.0d)]
+		[GDMLAttribute(0.0d)]
 		double clampClosed;
 
 		/// <summary>
@@ -95,7 +95,7 @@ namespace gdml.Nodes.V01_00
 		/// <summary>
 		/// Member for the clampDistance attribute.
 		/// </summary>
-		[GDMLAttribute((double)0.0d)]
+		[GDMLAttribute(0.0d)]
 		double clampDistance;
 
 		/// <summary>
