@@ -19,14 +19,14 @@ namespace gdml.Nodes.V01_00
     /// The attribute default must stay equal to the constructor value, or a written default and a
     /// read default will disagree.
     /// </summary>
-    [GDMLAttribute((object) 40U)]
+    [GDMLAttribute(40U)]
     private uint capacity;
-    [GDMLAttribute((object) MagazineType.VIRTUAL)]
+    [GDMLAttribute(MagazineType.VIRTUAL)]
     private MagazineType magazineType;
 
     public Magazine()
     {
-      this.capacity = (uint) 40;
+      this.capacity = 40;
       this.magazineType = MagazineType.VIRTUAL;
     }
 
@@ -35,7 +35,7 @@ namespace gdml.Nodes.V01_00
       Magazine magazine = base.Clone() as Magazine;
       magazine.capacity = this.capacity;
       magazine.magazineType = this.magazineType;
-      return (object) magazine;
+      return magazine;
     }
 
     public override GdmlVersion GdmlVersion => GdmlVersion.V01_00;
