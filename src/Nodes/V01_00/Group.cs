@@ -19,9 +19,7 @@ namespace gdml.Nodes.V01_00
 		// Clone
 		public override object Clone ()
 		{
-			Group cloneObject = base.Clone () as Group;
-			
-			return cloneObject;
+			return base.Clone () as Group;
 		}
 
 		public override GdmlVersion GdmlVersion
