@@ -387,8 +387,7 @@ namespace gdml.Nodes.V01_00
 			// from the XML lists.
 			if (xmlPackedData != null)
 			{
-				string sUTF8 = xmlPackedData.InnerText;
-				PackedData = System.Convert.FromBase64String(sUTF8);
+				PackedData = System.Convert.FromBase64String(xmlPackedData.InnerText);
 			}
 			else
 			{
@@ -419,11 +418,11 @@ namespace gdml.Nodes.V01_00
 					uint unused;
 					// The result of each AddFace is not checked, so a bad face does not stop
 					// reading.
-					BinarySpaces.SimNCApiBasics.EResult added = unpackedData.AddFace(vertices, normals, material, 0, out unused);
+					unpackedData.AddFace(vertices, normals, material, 0, out unused);
 				}
 				// Packs the built mesh into PackedData; SetFaceMesh also clears the lists and sets
 				// overrideMaterial, which is then read again below.
-				bool succeeded = SetFaceMesh(unpackedData);
+				SetFaceMesh(unpackedData);
 				unpackedData.Dispose();
 			}
 			// The attributes are read last so they overwrite what SetFaceMesh reset.
