@@ -457,8 +457,8 @@ namespace gdml.Nodes.V01_00
 				if (edgeAngle != null) { xmlWriter.WriteAttributeString("edgeAngle", ((double)edgeAngle).ToXml()); }							//GDML
 				xmlWriter.WriteStartElement("PackedData");																						//GDML
 				// Line breaks keep the base64 text of large meshes in short lines.
-				string sUTF8 = System.Convert.ToBase64String(PackedData, 0, PackedData.Length, Base64FormattingOptions.InsertLineBreaks);		//GDML
-				xmlWriter.WriteString(sUTF8);																									//GDML
+				string base64Text = System.Convert.ToBase64String(PackedData, 0, PackedData.Length, Base64FormattingOptions.InsertLineBreaks);		//GDML
+				xmlWriter.WriteString(base64Text);																									//GDML
 				xmlWriter.WriteEndElement();																									//GDML
 				xmlWriter.WriteEndElement();																									//GDML
 			}
