@@ -50,10 +50,10 @@ namespace gdml.Nodes.V01_00
 
     public MacroReference()
     {
-      this.macroName = (string) null;
+      this.macroName = null;
       this.macroVersion = 0.0;
       this.MacroParameters = new ObservableCollection<MacroParameter>();
-      this.iMacro = (IMacro) null;
+      this.iMacro = null;
     }
 
     public MacroReference(IMacro iMacro)
@@ -76,9 +76,9 @@ namespace gdml.Nodes.V01_00
       MacroReference macroReference = base.Clone() as MacroReference;
       macroReference.macroName = this.macroName;
       macroReference.macroVersion = this.macroVersion;
-      macroReference.MacroParameters = new ObservableCollection<MacroParameter>((IEnumerable<MacroParameter>) __Node.ListClone<MacroParameter>(this.macroParameters));
+      macroReference.MacroParameters = new ObservableCollection<MacroParameter>(__Node.ListClone<MacroParameter>(this.macroParameters));
       macroReference.iMacro = this.iMacro;
-      return (object) macroReference;
+      return macroReference;
     }
 
     public override GdmlVersion GdmlVersion => GdmlVersion.V01_00;
@@ -147,7 +147,7 @@ namespace gdml.Nodes.V01_00
     public IMacro IMacro => this.iMacro;
 
     [OnDeserialized]
-    private void SetID(StreamingContext context) => this.iMacro = PluginManager.Instance.KnownMacros.TryGetValue(this.macroName, out this.iMacro) ? this.iMacro : (IMacro) null;
+    private void SetID(StreamingContext context) => this.iMacro = PluginManager.Instance.KnownMacros.TryGetValue(this.macroName, out this.iMacro) ? this.iMacro : null;
 
     /// <summary>
     /// A parameter that does not belong to this reference is ignored. Otherwise the value goes to
@@ -163,7 +163,7 @@ namespace gdml.Nodes.V01_00
       this.ResetResult();
     }
 
-    public void ResetResult() => this.result = (gdml.Nodes.__Node) null;
+    public void ResetResult() => this.result = null;
 
     /// <summary>
     /// With a known macro, parameters follow the plugin's order and count. A plugin parameter with
@@ -203,7 +203,7 @@ namespace gdml.Nodes.V01_00
       // without building it again from the plugin.
       if (!(xmlElement.SelectSingleNode("./" + __Node.ElementsName + "/*") is XmlElement xmlElement2))
         return;
-      this.result = (gdml.Nodes.__Node) gdmlLoader.ReadNode(xmlElement2, (string) null, typeof (gdml.Nodes.__Node));
+      this.result = gdmlLoader.ReadNode(xmlElement2, null, typeof (gdml.Nodes.__Node));
     }
 
     public event EventHandler<ReadDefaultEventArgs> ReadDefault;
@@ -213,7 +213,7 @@ namespace gdml.Nodes.V01_00
       EventHandler<ReadDefaultEventArgs> readDefault = this.ReadDefault;
       if (readDefault == null)
         return;
-      readDefault((object) this, e);
+      readDefault(this, e);
     }
 
     /// <summary>
@@ -245,7 +245,7 @@ namespace gdml.Nodes.V01_00
         if (this.result != null)
         {
           xmlWriter.WriteStartElement(gdml.Nodes.__Node.ElementsName);
-          gdmlSaver.WriteNode((object) this.result, (string) null, xmlWriter);
+          gdmlSaver.WriteNode(this.result, null, xmlWriter);
           xmlWriter.WriteEndElement();
         }
         xmlWriter.WriteEndElement();
@@ -254,7 +254,7 @@ namespace gdml.Nodes.V01_00
       {
         if (this.result == null)
           return;
-        gdmlSaver.WriteNode((object) this.result, (string) null, xmlWriter);
+        gdmlSaver.WriteNode(this.result, null, xmlWriter);
       }
     }
 
@@ -265,7 +265,7 @@ namespace gdml.Nodes.V01_00
       EventHandler<WriteDefaultEventArgs> writeDefault = this.WriteDefault;
       if (writeDefault == null)
         return;
-      writeDefault((object) this, e);
+      writeDefault(this, e);
     }
 
     /// <summary>
