@@ -180,9 +180,9 @@ namespace gdml.Nodes.V01_00
         for (int index = 0; index < this.iMacro.Parameters.Count; ++index)
         {
           MacroParameter macroParameter = new MacroParameter(this.iMacro, index);
-          if (xmlElement.SelectSingleNode("./" + __Node.GetXmlElementName(typeof(MacroParameter)) + "[@parameterName = '" + this.iMacro.Parameters[index].Identifier + "']") is XmlElement xmlElement1)
+          if (xmlElement.SelectSingleNode("./" + __Node.GetXmlElementName(typeof(MacroParameter)) + "[@parameterName = '" + this.iMacro.Parameters[index].Identifier + "']") is XmlElement parameterElement)
           {
-            string attribute = xmlElement1.GetAttribute("value");
+            string attribute = parameterElement.GetAttribute("value");
             TypeConverter converter = TypeDescriptor.GetConverter(this.iMacro.Parameters[index].ParameterType);
             // Values are parsed with the invariant culture so files read the same on any locale.
             macroParameter.Value = converter.ConvertFromInvariantString(attribute);
@@ -193,17 +193,17 @@ namespace gdml.Nodes.V01_00
       }
       else
       {
-        foreach (XmlElement selectNode in xmlElement.SelectNodes("./" + __Node.GetXmlElementName(typeof(MacroParameter))))
+        foreach (XmlElement parameterElement in xmlElement.SelectNodes("./" + __Node.GetXmlElementName(typeof(MacroParameter))))
         {
-          MacroParameter node = new MacroParameter(selectNode.GetAttribute("parameterName"), selectNode.GetAttribute("value"));
+          MacroParameter node = new MacroParameter(parameterElement.GetAttribute("parameterName"), parameterElement.GetAttribute("value"));
           this.macroParameters.Add(node);
         }
       }
       // A stored result is optional. When present, it is loaded as-is, so Result can return it
       // without building it again from the plugin.
-      if (!(xmlElement.SelectSingleNode("./" + __Node.ElementsName + "/*") is XmlElement xmlElement2))
+      if (!(xmlElement.SelectSingleNode("./" + __Node.ElementsName + "/*") is XmlElement resultElement))
         return;
-      this.result = gdmlLoader.ReadNode(xmlElement2, null, typeof (gdml.Nodes.__Node));
+      this.result = gdmlLoader.ReadNode(resultElement, null, typeof (gdml.Nodes.__Node));
     }
 
     public event EventHandler<ReadDefaultEventArgs> ReadDefault;
@@ -227,9 +227,8 @@ namespace gdml.Nodes.V01_00
         xmlWriter.WriteStartElement(__Node.GetXmlElementName(typeof(MacroReference)));
         xmlWriter.WriteAttributeString("macroName", this.macroName.ToXml());
         xmlWriter.WriteAttributeString("macroVersion", this.macroVersion.ToXml("##0.00"));
-        foreach (MacroParameter macroParameter1 in this.macroParameters)
+        foreach (MacroParameter macroParameter in this.macroParameters)
         {
-          MacroParameter macroParameter = macroParameter1;
           // With a live macro, the value string is refreshed from this reference's own value, since
           // the plugin is shared and may hold another reference's values.
           if (this.iMacro != null)
