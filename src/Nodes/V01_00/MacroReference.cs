@@ -147,7 +147,7 @@ namespace gdml.Nodes.V01_00
     public IMacro IMacro => this.iMacro;
 
     [OnDeserialized]
-    private void SetID(StreamingContext context) => this.iMacro = PluginManager.Instance.KnownMacros.TryGetValue(this.macroName, out this.iMacro) ? this.iMacro : null;
+    private void ResolveMacro(StreamingContext context) => this.iMacro = PluginManager.Instance.KnownMacros.TryGetValue(this.macroName, out this.iMacro) ? this.iMacro : null;
 
     /// <summary>
     /// A parameter that does not belong to this reference is ignored. Otherwise the value goes to
