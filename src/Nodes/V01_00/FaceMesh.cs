@@ -143,18 +143,18 @@ namespace gdml.Nodes.V01_00
 		/// <param name="useVersion">gdml version</param>
 		internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
 		{
-			FaceMesh V = node as FaceMesh;
+			FaceMesh source = node as FaceMesh;
 			// Only another FaceMesh can be assigned; anything else throws rather than half filling
 			// this node.
-			if (V == null) throw new InvalidCastException();
-			solidType = V.solidType;
-			edgeAngle = V.edgeAngle;
-			overrideMaterial = V.overrideMaterial;
-			VertexList = Convert(useVersion, V.VertexList);
-			NormalList = Convert(useVersion, V.NormalList);
-			FaceList = Convert(useVersion, V.FaceList);
+			if (source == null) throw new InvalidCastException();
+			solidType = source.solidType;
+			edgeAngle = source.edgeAngle;
+			overrideMaterial = source.overrideMaterial;
+			VertexList = Convert(useVersion, source.VertexList);
+			NormalList = Convert(useVersion, source.NormalList);
+			FaceList = Convert(useVersion, source.FaceList);
 			// Copied as a new array for the same reason as in Clone.
-			PackedData = V.PackedData?.ToArray();
+			PackedData = source.PackedData?.ToArray();
 			base.FillMembersFrom(node, useVersion);
 		}
 

@@ -80,12 +80,12 @@ namespace gdml.Nodes.V01_00
 		/// <param name="useVersion">gdml version</param>
 		internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
 		{
-			FixtureAdapter V = node as FixtureAdapter;
-			if (V == null) throw new InvalidCastException();
-			Mountings = ConvertList(useVersion, V.Mountings);
+			FixtureAdapter source = node as FixtureAdapter;
+			if (source == null) throw new InvalidCastException();
+			Mountings = ConvertList(useVersion, source.Mountings);
 			// Fixtures are abstract, so the abstract-list conversion keeps each concrete type.
-			Fixtures = ConvertAbstractList(useVersion, V.Fixtures);
-		        Transformation = Convert(useVersion, V.Transformation);
+			Fixtures = ConvertAbstractList(useVersion, source.Fixtures);
+		        Transformation = Convert(useVersion, source.Transformation);
 			base.FillMembersFrom(node, useVersion);
 		}
 

@@ -80,9 +80,9 @@ namespace gdml.Nodes.V01_00
 		{
 			// The cast yields null for any other node type, so callers must pass a Mounting or
 			// this throws a NullReferenceException.
-			Mounting V = node as Mounting;
-			name = V.name;
-			text = V.text;
+			Mounting source = node as Mounting;
+			name = source.name;
+			text = source.text;
 			// Own fields are assigned before the base call, so the base sees this node already
 			// filled.
 			base.FillMembersFrom(node, useVersion);
