@@ -107,7 +107,7 @@ namespace gdml.Nodes.V01_00
 			base.VisitChildren(v);
 			// Mountings are visited before fixtures, then the transformation if present.
 			foreach (Mounting m in mountings) m.Accept(v);
-			foreach (_Fixture m in fixtures) m.Accept(v);
+			foreach (_Fixture f in fixtures) f.Accept(v);
                         transformation?.Accept(v);
 		}
 
