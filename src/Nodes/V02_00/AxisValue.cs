@@ -43,9 +43,9 @@ namespace gdml.Nodes.V02_00
         /// </summary>
         internal override void FillMembersFrom(__Node node, GdmlVersion newVersion)
         {
-            var orientationMapping = node as AxisValue;
-            this.componentName = orientationMapping.componentName;
-            this.value = orientationMapping.Value;
+            var other = node as AxisValue;
+            this.componentName = other.componentName;
+            this.value = other.Value;
             base.FillMembersFrom(node, newVersion);
         }
 

@@ -38,10 +38,10 @@ namespace gdml.Nodes.V02_00
             // the other nodes here.
             base.FillMembersFrom(node, useVersion);
 
-            var source_ = node as ComponentInfo;
+            var other = node as ComponentInfo;
             // The source must be a ComponentInfo; otherwise the cast yields null and this line
             // throws.
-            this.componentType = source_.componentType;
+            this.componentType = other.componentType;
         }
 
         public override void Accept(VisitorBase v)

@@ -44,9 +44,9 @@ namespace gdml.Nodes.V02_00
         /// </summary>
         internal override void FillMembersFrom(__Node node, GdmlVersion newVersion)
         {
-            var orientationMapping = node as CoordinateMapping;
-            this.componentName = orientationMapping.componentName;
-            this.coordinateName = orientationMapping.coordinateName;
+            var other = node as CoordinateMapping;
+            this.componentName = other.componentName;
+            this.coordinateName = other.coordinateName;
             base.FillMembersFrom(node, newVersion);
         }
 

@@ -50,10 +50,10 @@ namespace gdml.Nodes.V02_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            CoordinateSystems node2 = node as CoordinateSystems;
+            CoordinateSystems other = node as CoordinateSystems;
             // Every system is converted to the target version. A node that is not a
             // CoordinateSystems throws a NullReferenceException here.
-            this.Systems = __Node.ConvertList<CoordinateSystem>(useVersion, node2.Systems);
+            this.Systems = __Node.ConvertList<CoordinateSystem>(useVersion, other.Systems);
             base.FillMembersFrom(node, useVersion);
         }
 

@@ -60,16 +60,16 @@ namespace gdml.Nodes.V02_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            CutterAdapter node2 = node as CutterAdapter;
-            if (node2 == null)
+            CutterAdapter other = node as CutterAdapter;
+            if (other == null)
             {
                 throw new InvalidCastException();
             }
             // The cutter is abstract, so converting it keeps its concrete subtype for the target
             // version.
-            this.Cutter = __Node.ConvertAbstract<_Cutter>(useVersion, node2.Cutter);
-            this.Mountings = __Node.ConvertList<Mounting>(useVersion, node2.Mountings);
-            this.Transformation = __Node.Convert<Transformation>(useVersion, node2.Transformation);
+            this.Cutter = __Node.ConvertAbstract<_Cutter>(useVersion, other.Cutter);
+            this.Mountings = __Node.ConvertList<Mounting>(useVersion, other.Mountings);
+            this.Transformation = __Node.Convert<Transformation>(useVersion, other.Transformation);
             // Own members are converted first, then the base fills what it inherits.
             base.FillMembersFrom(node, useVersion);
         }

@@ -54,13 +54,13 @@ namespace gdml.Nodes.V02_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            CutterData node2 = node as CutterData;
+            CutterData other = node as CutterData;
             // Enums are copied as they are, while the lists are converted element by element to
             // the target version.
-            this.cutterType = node2.cutterType;
-            this.technologyType = node2.technologyType;
-            this.CorrData = __Node.ConvertList<gdml.Nodes.V01_00.CorrData>(useVersion, node2.CorrData);
-            this.TechnologyData = __Node.ConvertList<gdml.Nodes.V01_00.TechnologyData>(useVersion, node2.TechnologyData);
+            this.cutterType = other.cutterType;
+            this.technologyType = other.technologyType;
+            this.CorrData = __Node.ConvertList<gdml.Nodes.V01_00.CorrData>(useVersion, other.CorrData);
+            this.TechnologyData = __Node.ConvertList<gdml.Nodes.V01_00.TechnologyData>(useVersion, other.TechnologyData);
             base.FillMembersFrom(node, useVersion);
         }
 

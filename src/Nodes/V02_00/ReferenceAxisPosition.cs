@@ -48,9 +48,9 @@ namespace gdml.Nodes.V02_00
         /// </summary>
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            var orientationPosition = node as ReferenceAxisPosition;
-            this.name = orientationPosition.name;
-            this.AxisValue = ConvertList<AxisValue>(useVersion, orientationPosition.AxisValue);
+            var other = node as ReferenceAxisPosition;
+            this.name = other.name;
+            this.AxisValue = ConvertList<AxisValue>(useVersion, other.AxisValue);
             base.FillMembersFrom(node, useVersion);
         }
 

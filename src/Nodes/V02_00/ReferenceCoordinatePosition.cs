@@ -38,9 +38,9 @@ namespace gdml.Nodes.V02_00
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
             // Name and position are copied directly; no version conversion is applied to them.
-            var source_ = node as ReferenceCoordinatePosition;
-            this.name = source_.name;
-            this.position = source_.position;
+            var other = node as ReferenceCoordinatePosition;
+            this.name = other.name;
+            this.position = other.position;
 
             base.FillMembersFrom(node, useVersion);
         }

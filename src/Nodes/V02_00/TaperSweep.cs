@@ -41,14 +41,14 @@ namespace gdml.Nodes.V02_00
 
         internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
         {
-            var expanding = node as TaperSweep;
+            var other = node as TaperSweep;
 
             // Scalars are copied directly; profiles are rebuilt with each converted to useVersion.
-            thickness = expanding.thickness;
-            clearanceAngle = expanding.clearanceAngle;
+            thickness = other.thickness;
+            clearanceAngle = other.clearanceAngle;
        
             Profiles = new ObservableCollection<_Profile>();
-            foreach (var profile in expanding.Profiles)
+            foreach (var profile in other.Profiles)
                 Profiles.Add(Convert<_Profile>(useVersion, profile));
 
             base.FillMembersFrom(node, useVersion);
