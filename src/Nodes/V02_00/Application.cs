@@ -30,9 +30,9 @@ namespace gdml.Nodes.V02_00
         {
             // Name and version come from the entry assembly, so they describe the running program,
             // not this library. A host without a managed entry assembly leaves the version null.
-            System.Reflection.Assembly thisAssembly = System.Reflection.Assembly.GetEntryAssembly();
+            System.Reflection.Assembly entryAssembly = System.Reflection.Assembly.GetEntryAssembly();
             
-            object[] attributes = thisAssembly?.GetCustomAttributes(typeof(System.Reflection.AssemblyProductAttribute), false) ?? new object[0];
+            object[] attributes = entryAssembly?.GetCustomAttributes(typeof(System.Reflection.AssemblyProductAttribute), false) ?? new object[0];
             // Product falls back to an empty string when there is no entry assembly or it has no
             // AssemblyProductAttribute.
             if (attributes.Length > 0)
@@ -41,7 +41,7 @@ namespace gdml.Nodes.V02_00
                 this.name = "";
 
             // Full four-part version string, e.g. 1.2.0.0.
-            this.version = thisAssembly?.GetName().Version.ToString();
+            this.version = entryAssembly?.GetName().Version.ToString();
         }
 
         #endregion
