@@ -94,8 +94,8 @@ namespace gdml.Nodes.V02_00
         public static GdmlCacheEntryV2 CachedGdmlFile(string filename)
         {
             GdmlCacheEntryV2 gce;
-            string uch = filename.ToLowerInvariant();
-            if (!gdmlCache.TryGetValue(uch, out gce))
+            string key = filename.ToLowerInvariant();
+            if (!gdmlCache.TryGetValue(key, out gce))
             {
                 // Failed loads are not stored, so each later call tries to read the file again.
                 gce = default;
@@ -107,7 +107,7 @@ namespace gdml.Nodes.V02_00
                     // message becomes the error.
                     if (ver > GdmlVersion.V02_00) throw new ApplicationException();
                     if (gce.gdml == null) throw new ApplicationException();
-                    gdmlCache[uch] = gce;
+                    gdmlCache[key] = gce;
                 }
                 catch (Exception e)
                 {
@@ -134,8 +134,8 @@ namespace gdml.Nodes.V02_00
             GdmlFileInfo gfi = new GdmlFileInfo(fileName);
             GdmlFile.SaveToFile(gdml, gfi, null);
             // This key is built like the lookup key, from the full path.
-            string uch = Path.GetFullPath(fileName).ToLowerInvariant();
-            gdmlCache.Remove(uch);
+            string key = Path.GetFullPath(fileName).ToLowerInvariant();
+            gdmlCache.Remove(key);
         }
 
         #endregion
