@@ -71,13 +71,12 @@ namespace gdml.Nodes.V02_00
         public override void VisitChildren(VisitorBase v)
         {
             base.VisitChildren(v);
-            var to = cutterData as IAccepting;
-            if (to != null) to.Accept(v);
+            if (cutterData != null) cutterData.Accept(v);
 
-            // Each mounting is cast without a check, so every item must accept visitors; the
+            // Each mounting is visited without a null check, so no item may be null; the
             // cutter data is visited first.
-            foreach (var k in mountings)
-                ((IAccepting)k).Accept(v);
+            foreach (var mounting in mountings)
+                mounting.Accept(v);
         }
 
         public CutterData CutterData

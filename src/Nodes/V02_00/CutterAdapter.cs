@@ -85,7 +85,7 @@ namespace gdml.Nodes.V02_00
             }
             foreach (Mounting mounting in this.mounting)
             {
-                ((IAccepting) mounting).Accept(v);
+                mounting.Accept(v);
             }
             if (this.transformation != null)
             {

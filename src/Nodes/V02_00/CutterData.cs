@@ -68,13 +68,13 @@ namespace gdml.Nodes.V02_00
         {
             base.VisitChildren(v);
             // Correction entries are visited first, in list order, then technology entries.
-            foreach (gdml.Nodes.V01_00.CorrData data in this.corrData)
+            foreach (gdml.Nodes.V01_00.CorrData correction in this.corrData)
             {
-                ((IAccepting) data).Accept(v);
+                correction.Accept(v);
             }
-            foreach (gdml.Nodes.V01_00.TechnologyData data2 in this.technologyData)
+            foreach (gdml.Nodes.V01_00.TechnologyData technology in this.technologyData)
             {
-                ((IAccepting) data2).Accept(v);
+                technology.Accept(v);
             }
         }
 
