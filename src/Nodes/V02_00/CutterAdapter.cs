@@ -154,7 +154,7 @@ namespace gdml.Nodes.V02_00
             {
                 // The base lists are extended, so any entries the base adds stay included.
                 // Duplicates are not removed.
-                return Enumerable.ToArray<string>(Enumerable.Concat<string>(base.AlwaysVisible, new string[] { "cutter", "mountings", "transformation", "visible", "colour" }));
+                return base.AlwaysVisible.Concat(new string[] { "cutter", "mountings", "transformation", "visible", "colour" }).ToArray();
             }
         }
 
@@ -162,7 +162,7 @@ namespace gdml.Nodes.V02_00
         {
             get
             {
-                return Enumerable.ToArray<string>(Enumerable.Concat<string>(base.AlwaysEditable, new string[] { "cutter", "mountings", "transformation", "visible", "colour" }));
+                return base.AlwaysEditable.Concat(new string[] { "cutter", "mountings", "transformation", "visible", "colour" }).ToArray();
             }
         }
     }
