@@ -21,8 +21,7 @@ namespace gdml.Nodes.V02_00
 
         public override object Clone()
         {
-            var clone = base.Clone() as ControllerInfo;
-            return clone;
+            return base.Clone() as ControllerInfo;
         }
 
         #region GDMLNode
