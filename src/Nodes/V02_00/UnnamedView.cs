@@ -20,7 +20,7 @@ namespace gdml.Nodes.V02_00
 
             // Fields are split on '║'; index 0 is ignored, 1 and 2 are points, 3 the angle and 4
             // the field of view. Fewer than five parts throws IndexOutOfRangeException.
-            string[] data = viewString.Split('║');
+            string[] data = viewString.Split(Separator);
 
             ret.Position = (SVector3)(SPoint3)gdml.Attributes.ExtensionMethods.FromXml(data[1], typeof(SPoint3));
             ret.Orientation = (SVector3)(SPoint3)gdml.Attributes.ExtensionMethods.FromXml(data[2], typeof(SPoint3));

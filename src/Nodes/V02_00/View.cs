@@ -39,7 +39,7 @@ namespace gdml.Nodes.V02_00
         [Obsolete]
         public override double Zoom
         {
-            get => 1.0d;
+            get => defaultZoom;
             set
             {
             }
