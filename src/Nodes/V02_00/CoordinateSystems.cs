@@ -31,11 +31,11 @@ namespace gdml.Nodes.V02_00
 
         public override object Clone()
         {
-            CoordinateSystems systems = base.Clone() as CoordinateSystems;
+            CoordinateSystems clone = base.Clone() as CoordinateSystems;
             // Each system is cloned, so the copy shares no CoordinateSystem instances with the
             // original.
-            systems.Systems = new ObservableCollection<CoordinateSystem>(__Node.ListClone<CoordinateSystem>(this.systems));
-            return systems;
+            clone.Systems = new ObservableCollection<CoordinateSystem>(__Node.ListClone<CoordinateSystem>(this.systems));
+            return clone;
         }
 
         public override void VisitChildren(VisitorBase v)
