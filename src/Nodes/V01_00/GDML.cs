@@ -44,11 +44,11 @@ namespace gdml
                 private double version;
                 [GDMLElement(0, 1)]
                 private MachineDefinition machineDefinition;
-                [GDMLElement(0, 4294967295u)]
+                [GDMLElement(0, uint.MaxValue)]
                 private ObservableCollection<ControllerDefinition> controllerDefinitions;
-                [GDMLElement(0, 4294967295u)]
+                [GDMLElement(0, uint.MaxValue)]
                 private ObservableCollection<MachineComponent> machineComponents;
-                [GDMLElement(0, 4294967295u)]
+                [GDMLElement(0, uint.MaxValue)]
                 private ObservableCollection<MachineSetup> machineSetups;
 [NonSerialized]
                 private License license;

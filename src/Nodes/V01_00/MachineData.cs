@@ -30,7 +30,7 @@ namespace gdml
                 /// Any number of configurations is allowed, and names are not checked for being
                 /// unique.
                 /// </summary>
-                [GDMLElement(0, 4294967295u)]
+                [GDMLElement(0, uint.MaxValue)]
                 private ObservableCollection<Configuration> configuration;
                 #endregion
                 #region Clone
