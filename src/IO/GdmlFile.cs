@@ -740,7 +740,7 @@ namespace gdml.IO
 								uint magic = br.ReadUInt32();
 
 								// not a PK zip archive: it exists when it is the resource itself
-								if(magic != 0x04034b50) {
+								if(magic != ZipConstants.LocalHeaderSignature) {
 									return n == components.Length - 1;
 								}
 

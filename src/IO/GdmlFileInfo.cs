@@ -119,7 +119,7 @@ namespace gdml.IO
                     {
                         // These are the zip local file header bytes "PK\x03\x04" read as a
                         // little-endian uint.
-                        case 0x04034b50: //check for zip file location
+                        case ZipConstants.LocalHeaderSignature: //check for zip file location
                             _archivePath = test;
                             // An empty rest means the path names the archive itself, so size and
                             // date come from the archive file.
