@@ -106,10 +106,10 @@ namespace gdml.IO
                     IgnoreProcessingInstructions = true,
                     IgnoreWhitespace = true
                 };
-                var schA = settings2.Schemas.Add(null, schema);
+                settings2.Schemas.Add(null, schema);
 
-                var schB = settings2.Schemas.Add(@"http://www.w3.org/2001/04/xmlenc#", schema2);
-                var schC = settings2.Schemas.Add(@"http://www.w3.org/2000/09/xmldsig#", schema3);
+                settings2.Schemas.Add(@"http://www.w3.org/2001/04/xmlenc#", schema2);
+                settings2.Schemas.Add(@"http://www.w3.org/2000/09/xmldsig#", schema3);
                settings2.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler(OnValidationEvent);
                 // Validation errors go to OnValidationEvent instead of throwing, so a document
                 // that fails validation still loads.
@@ -138,7 +138,7 @@ namespace gdml.IO
                         fs = File.Open(path, FileMode.Open, FileAccess.Read);
                         // Skips the header bytes; this assumes the header was written with this
                         // platform's newline.
-                        var ret = fs.Seek(GdmlIO.headerPackedData.Length, SeekOrigin.Begin);
+                        fs.Seek(GdmlIO.headerPackedData.Length, SeekOrigin.Begin);
                         ms = new MemoryStream();
                         using (var bz2 = new BZip2InputStream(fs))
                         {
@@ -195,7 +195,7 @@ namespace gdml.IO
             // a UI thread.
             if (e.Severity == XmlSeverityType.Error)
             {
-                DialogResult result = System.Windows.Forms.MessageBox.Show(
+                System.Windows.Forms.MessageBox.Show(
                     e.Exception.Message + "\r\n(line:"+e.Exception.LineNumber+", pos:"+e.Exception.LinePosition+")",
                     e.Exception.GetType().Name
                     );
@@ -266,7 +266,7 @@ namespace gdml.IO
         /// </summary>
         private void custom_ReadDefault(object sender, ReadDefaultEventArgs e)
         {
-            __Node res = ReadNodeInternal(e.XmlElement, sender as __Node);
+            ReadNodeInternal(e.XmlElement, sender as __Node);
 
         }
         private __Node ReadNodeInternal(XmlElement xmlElement, __Node node)
@@ -305,7 +305,7 @@ namespace gdml.IO
                 object[] attributes = f.GetCustomAttributes(typeof(GDMLAttributeAttribute), true);
                 if (attributes.Length > 0)
                 {
-                    bool temp = fields.Remove(f);
+                    fields.Remove(f);
                     GDMLAttributeAttribute attribute = (GDMLAttributeAttribute)attributes[0];
                     XmlAttribute xmlAttribute = xmlElement.GetAttributeNode(f.Name);
                     // An attribute that is missing, or filled in only from a schema default, takes
@@ -327,7 +327,7 @@ namespace gdml.IO
                 object[] attributes = f.GetCustomAttributes(typeof(GDMLElementAttribute), true);
                 if (attributes.Length > 0)
                 {
-                    bool temp = fields.Remove(f);
+                    fields.Remove(f);
                     GDMLElementAttribute attribute = (GDMLElementAttribute)attributes[0];
                     Type returnType;
                     Type t = f.FieldType;
@@ -352,7 +352,7 @@ namespace gdml.IO
                             }
                             if (findType != null)
                             {
-                                temp = liches.Remove(elem);
+                                liches.Remove(elem);
                                 __Node child = ReadNode(elem, attribute.TypeName, findType);
                                 list.Add(child);
                                 child.Parent = node;
@@ -392,7 +392,7 @@ namespace gdml.IO
                     attributes = f.GetCustomAttributes(typeof(GDMLTextElementAttribute), true);
                     if (attributes.Length > 0)
                     {
-                        bool temp = fields.Remove(f);
+                        fields.Remove(f);
                         GDMLTextElementAttribute attribute = (GDMLTextElementAttribute)attributes[0];
                         Type returnType;
                         // Text elements are matched by the field name with its first letter
@@ -407,7 +407,7 @@ namespace gdml.IO
                             {
                                 if (elem.Name == fieldName)
                                 {
-                                    temp = liches.Remove(elem);
+                                    liches.Remove(elem);
                                     object parsed = elem.InnerText.FromXml(returnType);
                                     list.Add(parsed);
                                 }
@@ -420,7 +420,7 @@ namespace gdml.IO
                             {
                                 if (elem.Name == fieldName)
                                 {
-                                    temp = liches.Remove(elem);
+                                    liches.Remove(elem);
                                     object parsed = elem.InnerText.FromXml(returnType);
                                     f.SetValue(node, parsed);
                                 }
@@ -435,7 +435,7 @@ namespace gdml.IO
                 object[] attributes = f.GetCustomAttributes(typeof(GDMLInnerTextAttribute), true);
                 if (attributes.Length > 0)
                 {
-                    bool temp = fields.Remove(f);
+                    fields.Remove(f);
                     Type type = f.FieldType;
                     if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType)
                     {
@@ -445,7 +445,7 @@ namespace gdml.IO
                         // items.
                         foreach (string s in xmlElement.InnerText.Split(new char[] { ' ', '\t', '\r', '\n', '\f' }, StringSplitOptions.RemoveEmptyEntries))
                         {
-                            int ret = l.Add(s.FromXml(t[0]));
+                            l.Add(s.FromXml(t[0]));
                         }
                         f.SetValue(node, l);
                     }
