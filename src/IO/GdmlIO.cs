@@ -109,29 +109,26 @@ namespace gdml.IO
             }
             foreach (var controllerDefinition in oldGdml.ControllerDefinitions)
             {
-                var cDef = controllerDefinition;
                 var v2Gdml = new GDML();
                 v2Gdml.Content = new Content();
-                v2Gdml.Content.KeyNode = gdml.Nodes.__Node.Convert<ControllerDefinition>(GdmlVersion.V02_00, cDef);
+                v2Gdml.Content.KeyNode = gdml.Nodes.__Node.Convert<ControllerDefinition>(GdmlVersion.V02_00, controllerDefinition);
                 // The indexer, not Add, is used so a repeated id or name keeps the last converted
                 // node and does not throw.
-                ret[String.Format("controllerDefinitions.{0}.gdml", cDef.Id)] = v2Gdml;
+                ret[String.Format("controllerDefinitions.{0}.gdml", controllerDefinition.Id)] = v2Gdml;
             }
             foreach (var machineComponent in oldGdml.MachineComponents)
             {
-                var mComp = machineComponent;
                 var v2Gdml = new GDML();
                 v2Gdml.Content = new Content();
-                v2Gdml.Content.KeyNode = gdml.Nodes.__Node.Convert<MachineComponent>(GdmlVersion.V02_00, mComp);
-                ret[String.Format("machineComponents.{0}.gdml", mComp.Id)] = v2Gdml;
+                v2Gdml.Content.KeyNode = gdml.Nodes.__Node.Convert<MachineComponent>(GdmlVersion.V02_00, machineComponent);
+                ret[String.Format("machineComponents.{0}.gdml", machineComponent.Id)] = v2Gdml;
             }
             foreach (var machineSetup in oldGdml.MachineSetups)
             {
-                var mSetup = machineSetup;
                 var v2Gdml = new GDML();
                 v2Gdml.Content = new Content();
-                v2Gdml.Content.KeyNode = gdml.Nodes.__Node.Convert<MachineSetup>(GdmlVersion.V02_00, mSetup);
-                ret[String.Format("machineSetups.{0}.gdml", mSetup.Name)] = v2Gdml;
+                v2Gdml.Content.KeyNode = gdml.Nodes.__Node.Convert<MachineSetup>(GdmlVersion.V02_00, machineSetup);
+                ret[String.Format("machineSetups.{0}.gdml", machineSetup.Name)] = v2Gdml;
             }
 
             return ret;
