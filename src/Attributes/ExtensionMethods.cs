@@ -108,7 +108,6 @@ namespace gdml.Attributes
 					{
 						value |= Convert.ToUInt32(Enum.Parse(targetType, name));
 					}
-					object i = Activator.CreateInstance(targetType);
 					return (Enum.ToObject(targetType, value)) as Enum;
 				}
 				else

@@ -45,7 +45,7 @@ namespace gdml.Design
 
 			selector.Started += (sender, e) =>
 			{
-				var a = selector.SetSelection(null, selector.Nodes);
+				selector.SetSelection(null, selector.Nodes);
 			};
 
 			base.SelectorCreated(context, selector);

@@ -241,11 +241,11 @@ namespace gdml.IO
 
 			// normal schema
 			using(MemoryStream str = new MemoryStream(Properties.Resources.xenc_schema)) {
-				XmlSchema xencSchema = ret.Schemas.Add(XmlSchema.Read(str, (s, e) => { }));
+				ret.Schemas.Add(XmlSchema.Read(str, (s, e) => { }));
 			}
 
 			using(MemoryStream str = new MemoryStream(Properties.Resources.xmldsig_core_schema)) {
-				XmlSchema dsigSchema = ret.Schemas.Add(XmlSchema.Read(str, (s, e) => { }));
+				ret.Schemas.Add(XmlSchema.Read(str, (s, e) => { }));
 			}
 
 			// validate gdml
@@ -642,7 +642,7 @@ namespace gdml.IO
 			// zip with one entry per dictionary key.
 			if(dict.Count == 1) {
 				var en = dict.Values.GetEnumerator();
-				bool hasFirst = en.MoveNext();
+				en.MoveNext();
 				var saver = new GdmlSaver(en.Current);
 				saver.SaveToStream(output);
 			}

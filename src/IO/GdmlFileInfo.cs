@@ -128,7 +128,7 @@ namespace gdml.IO
                                 _pathInArchive = rest.Replace('\\', '/'); //SharpZipLib uses forward slashes
                                 // The zip reader needs the stream rewound after the 4 header bytes
                                 // were read.
-                                long ret = fs.Seek(0, SeekOrigin.Begin);
+                                fs.Seek(0, SeekOrigin.Begin);
                                 ZipFile zip = new ZipFile(fs);
 
                                 // ignoreCase is true, so entry names match regardless of case.

@@ -739,14 +739,14 @@ namespace gdml.IO
 			else if (documentInfoNode.KeyNode == "ControllerDefinition")
 			{
 				gdmlInfo.MachineInfo = null;
-				ControllerInfo controllerInfo = gdmlInfo.MakeControllerInfo();
+				gdmlInfo.MakeControllerInfo();
 				gdmlInfo.ComponentInfo = null;
 			}
 			else if (documentInfoNode.KeyNode == "ComponentDefinition")
 			{
 				gdmlInfo.MachineInfo = null;
 				gdmlInfo.ControllerInfo = null;
-				ComponentInfo componentInfo = gdmlInfo.MakeComponentInfo();
+				gdmlInfo.MakeComponentInfo();
 			}
 			else
 			{
