@@ -108,7 +108,7 @@ namespace gdml.Attributes
 					{
 						value |= Convert.ToUInt32(Enum.Parse(targetType, name));
 					}
-					return (Enum.ToObject(targetType, value)) as Enum;
+					return Enum.ToObject(targetType, value);
 				}
 				else
 					return Enum.Parse(targetType, str);

@@ -386,7 +386,7 @@ namespace gdml.IO
 		{
 			// internalOnly is true so default serialization does not re-enter the hook or custom
 			// writer that requested it.
-			WriteNode((Object)sender, null, e.XmlWriter, true);
+			WriteNode(sender, null, e.XmlWriter, true);
 		}
 
 		/// <summary>
@@ -596,7 +596,7 @@ namespace gdml.IO
 											nodeValue.Add(nodeNodeValue = new XElement("newValue"));
 											if (newValue != null)
 											{
-												FillElement(nodeNodeValue, newValue as V01_00.Transformation);
+												FillElement(nodeNodeValue, newValue);
 											}
 											mergeMap[mapKey] = nodeValue.ToString();
 										}
