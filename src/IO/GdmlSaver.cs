@@ -428,7 +428,7 @@ namespace gdml.IO
 				UpdateGdmlInfo();
 			}
 			Find<KeyNode> findKeyNode = new Find<KeyNode>();
-			if (findKeyNode.Apply(GDML, true) == true && findKeyNode.FoundNode.IsProtected == true)
+			if (findKeyNode.Apply(GDML, true) && findKeyNode.FoundNode.IsProtected)
 			{
 				if (findKeyNode.FoundNode.OriginalXml == null)
 				{
@@ -496,7 +496,7 @@ namespace gdml.IO
 			}
 			
 			FindByName findNodesByName = new FindByName();			
-			if (findNodesByName.Apply(machineDefinition, "OperationDefinitionSet", true, true, true) == true)
+			if (findNodesByName.Apply(machineDefinition, "OperationDefinitionSet", true, true, true))
 			{
 				// Iterate through nodes
 				foreach (var node in findNodesByName.FoundNodes)
