@@ -359,7 +359,6 @@ namespace gdml.IO
 				String elementName = fieldInfo.Name.Substring(0, 1).ToUpper() + fieldInfo.Name.Substring(1);
 				if(fieldValue != null)
 				{
-					fieldValue = fieldInfo.GetValue(node);
 					IList fieldList = fieldValue as IList;
 
 					if (fieldList != null)
