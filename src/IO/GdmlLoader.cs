@@ -82,8 +82,8 @@ namespace gdml.IO
         {
             get
             {
-                var settings = new XmlReaderSettings();
-                settings.DtdProcessing = DtdProcessing.Parse;
+                var schemaReaderSettings = new XmlReaderSettings();
+                schemaReaderSettings.DtdProcessing = DtdProcessing.Parse;
                 System.IO.Stream schemaStream;
                 // The schemas are loaded from embedded resources.
                 if (Version == GdmlVersion.V01_00)
@@ -94,10 +94,10 @@ namespace gdml.IO
 
                 // Schema files are read with DTD parsing on, since the signature schema carries a
                 // DTD.
-                var schema = XmlReader.Create(schemaStream, settings);
-                var schema2 = XmlReader.Create(new System.IO.MemoryStream(gdml.Properties.Resources.xenc_schema), settings);
-                var schema3 = XmlReader.Create(new System.IO.MemoryStream(gdml.Properties.Resources.xmldsig_core_schema), settings);
-                var settings2 = new XmlReaderSettings()
+                var schema = XmlReader.Create(schemaStream, schemaReaderSettings);
+                var encryptionSchema = XmlReader.Create(new System.IO.MemoryStream(gdml.Properties.Resources.xenc_schema), schemaReaderSettings);
+                var signatureSchema = XmlReader.Create(new System.IO.MemoryStream(gdml.Properties.Resources.xmldsig_core_schema), schemaReaderSettings);
+                var readerSettings = new XmlReaderSettings()
                 {
                     CheckCharacters = true,
                     CloseInput = true,
@@ -106,16 +106,16 @@ namespace gdml.IO
                     IgnoreProcessingInstructions = true,
                     IgnoreWhitespace = true
                 };
-                settings2.Schemas.Add(null, schema);
+                readerSettings.Schemas.Add(null, schema);
 
-                settings2.Schemas.Add(@"http://www.w3.org/2001/04/xmlenc#", schema2);
-                settings2.Schemas.Add(@"http://www.w3.org/2000/09/xmldsig#", schema3);
-               settings2.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler(OnValidationEvent);
+                readerSettings.Schemas.Add(@"http://www.w3.org/2001/04/xmlenc#", encryptionSchema);
+                readerSettings.Schemas.Add(@"http://www.w3.org/2000/09/xmldsig#", signatureSchema);
+               readerSettings.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler(OnValidationEvent);
                 // Validation errors go to OnValidationEvent instead of throwing, so a document
                 // that fails validation still loads.
-                settings2.ValidationFlags = XmlSchemaValidationFlags.ReportValidationWarnings | XmlSchemaValidationFlags.ProcessIdentityConstraints | XmlSchemaValidationFlags.AllowXmlAttributes;
-                settings2.ValidationType = ValidationType.Schema;
-                return settings2;
+                readerSettings.ValidationFlags = XmlSchemaValidationFlags.ReportValidationWarnings | XmlSchemaValidationFlags.ProcessIdentityConstraints | XmlSchemaValidationFlags.AllowXmlAttributes;
+                readerSettings.ValidationType = ValidationType.Schema;
+                return readerSettings;
             }
         }
         public void LoadFromFile(string path)
@@ -124,9 +124,9 @@ namespace gdml.IO
             {
                 // Only the first line is read to spot the packed header; the reader is then
                 // closed, and the file is opened again below.
-                var string1 = sReader.ReadLine();
+                var firstLine = sReader.ReadLine();
                 sReader.Close();
-                isPacked = string1 == headerPackedLine;
+                isPacked = firstLine == headerPackedLine;
 
                 XmlReader reader = null;
                 MemoryStream ms = null;
@@ -216,11 +216,11 @@ namespace gdml.IO
             ex = null;
             string typeName = nodeTypeName ?? GetCSName(xmlElement);
             Type type = null;
-            foreach (string s in namespaceStack)
+            foreach (string namespaceName in namespaceStack)
             {
                 // GetCallingAssembly resolves to this assembly, since it is called from this
                 // class.
-                type = System.Reflection.Assembly.GetCallingAssembly().GetType(s + "." + typeName, false);
+                type = System.Reflection.Assembly.GetCallingAssembly().GetType(namespaceName + "." + typeName, false);
                 if (type != null) break;
             }
 
@@ -231,13 +231,13 @@ namespace gdml.IO
         private string GetCSName(XmlElement xmlElement)
         {
             // This is so customized classes will be instansiated here:)
-            XmlSchemaAnnotation a = xmlElement.SchemaInfo.SchemaElement?.Annotation;
-            if (a != null)
+            XmlSchemaAnnotation annotation = xmlElement.SchemaInfo.SchemaElement?.Annotation;
+            if (annotation != null)
             {
-                foreach (var x in a.Items)
-                    if (x is XmlSchemaAppInfo m)
-                        if (m.Source == "CSName")
-                            return m.Markup[0].InnerText;
+                foreach (var item in annotation.Items)
+                    if (item is XmlSchemaAppInfo appInfo)
+                        if (appInfo.Source == "CSName")
+                            return appInfo.Markup[0].InnerText;
             }
             return xmlElement.Name;
         }
@@ -273,25 +273,25 @@ namespace gdml.IO
         {
             Type ntype = node.GetType();
             List<FieldInfo> fields = new List<FieldInfo>();
-            List<string> prohibitted = new List<string>();
-            List<XmlElement> liches = new List<XmlElement>();
+            List<string> prohibited = new List<string>();
+            List<XmlElement> childElements = new List<XmlElement>();
             // Walks from the concrete type up to object; a Prohibited override on a derived type
             // hides fields of that name from its base classes, but not from the derived type
             // itself.
             for (Type type = ntype; type != typeof(object); type = type.BaseType)
             {
-                object[] cas = type.GetCustomAttributes(typeof(GDMLAttributeOverrideAttribute), false);
-                foreach (GDMLAttributeOverrideAttribute s in cas)
+                object[] overrides = type.GetCustomAttributes(typeof(GDMLAttributeOverrideAttribute), false);
+                foreach (GDMLAttributeOverrideAttribute attributeOverride in overrides)
                 {
-                    if (s.Use == Use.Prohibited)
+                    if (attributeOverride.Use == Use.Prohibited)
                     {
-                        prohibitted.Add(s.FieldName);
+                        prohibited.Add(attributeOverride.FieldName);
                     }
                 }
                 FieldInfo[] fi = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic);
                 foreach (FieldInfo f in fi)
                 {
-                    if (!prohibitted.Contains(f.Name))
+                    if (!prohibited.Contains(f.Name))
                     {
                         fields.Add(f);
                     }
@@ -320,7 +320,7 @@ namespace gdml.IO
             }
             // Only child elements are kept; each one taken by a field is removed, so no two fields
             // read the same element.
-            liches.AddRange(xmlElement.SelectNodes("child::node()").OfType<XmlElement>());
+            childElements.AddRange(xmlElement.SelectNodes("child::node()").OfType<XmlElement>());
 
             foreach (FieldInfo f in fields.ToArray())
             {
@@ -337,14 +337,14 @@ namespace gdml.IO
                         // to the existing instance.
                         IList list = f.GetValue(node) as IList;
                         returnType = f.FieldType.GetGenericArguments()[0];
-                        foreach (XmlElement elem in liches.ToArray())
+                        foreach (XmlElement elem in childElements.ToArray())
                         {
                             Type findType = null;
-                            foreach (string stack in namespaceStack)
+                            foreach (string namespaceName in namespaceStack)
                             {
                                 // Type.GetType returns null for a missing name, and
                                 // IsAssignableFrom(null) is false, so the search goes on.
-                                findType = Type.GetType(stack + "." + (attribute.TypeName ?? GetCSName(elem)));
+                                findType = Type.GetType(namespaceName + "." + (attribute.TypeName ?? GetCSName(elem)));
                                 if (returnType.IsAssignableFrom(findType))
                                     break;
                                 else
@@ -352,7 +352,7 @@ namespace gdml.IO
                             }
                             if (findType != null)
                             {
-                                liches.Remove(elem);
+                                childElements.Remove(elem);
                                 __Node child = ReadNode(elem, attribute.TypeName, findType);
                                 list.Add(child);
                                 child.Parent = node;
@@ -362,12 +362,12 @@ namespace gdml.IO
                     else
                     {
                         returnType = t;
-                        foreach (XmlElement elem in liches.ToArray())
+                        foreach (XmlElement elem in childElements.ToArray())
                         {
                             Type findType = null;
-                            foreach (string stack in namespaceStack)
+                            foreach (string namespaceName in namespaceStack)
                             {
-                                findType = Type.GetType(stack + "." + (attribute.TypeName ?? GetCSName(elem)));
+                                findType = Type.GetType(namespaceName + "." + (attribute.TypeName ?? GetCSName(elem)));
                                 if (returnType.IsAssignableFrom(findType))
                                     break;
                                 else
@@ -375,7 +375,7 @@ namespace gdml.IO
                             }
                             if (findType != null)
                             {
-                                liches.Remove(elem);
+                                childElements.Remove(elem);
 
                                 __Node child = ReadNode(elem, attribute.TypeName, findType);
                                 f.SetValue(node, child);
@@ -403,11 +403,11 @@ namespace gdml.IO
                         {
                             IList list = f.GetValue(node) as IList;
                             returnType = f.FieldType.GetGenericArguments()[0];
-                            foreach (XmlElement elem in liches.ToArray())
+                            foreach (XmlElement elem in childElements.ToArray())
                             {
                                 if (elem.Name == fieldName)
                                 {
-                                    liches.Remove(elem);
+                                    childElements.Remove(elem);
                                     object parsed = elem.InnerText.FromXml(returnType);
                                     list.Add(parsed);
                                 }
@@ -416,11 +416,11 @@ namespace gdml.IO
                         else
                         {
                             returnType = t;
-                            foreach (XmlElement elem in liches.ToArray())
+                            foreach (XmlElement elem in childElements.ToArray())
                             {
                                 if (elem.Name == fieldName)
                                 {
-                                    liches.Remove(elem);
+                                    childElements.Remove(elem);
                                     object parsed = elem.InnerText.FromXml(returnType);
                                     f.SetValue(node, parsed);
                                 }
