@@ -466,19 +466,19 @@ namespace gdml.IO
 			Dictionary<String, String> mergeMap = new Dictionary<String, String>();
 			XDocument xmlDocument = XDocument.Parse(UTF8Encoding.UTF8.GetString(originalXml));
 
-			var xelm1 = xmlDocument.Descendants("Overrides").FirstOrDefault();
+			var overridesElement = xmlDocument.Descendants("Overrides").FirstOrDefault();
 			// With no Overrides element present, a new one is created under GdmlInfo when that
 			// element exists.
-			if(xelm1 == null)
+			if(overridesElement == null)
 			{
-				var xelm2 = xmlDocument.Descendants("GdmlInfo").FirstOrDefault();
-				xelm1 = new XElement("Overrides");
-				if(xelm2 != null)
+				var gdmlInfoElement = xmlDocument.Descendants("GdmlInfo").FirstOrDefault();
+				overridesElement = new XElement("Overrides");
+				if(gdmlInfoElement != null)
 				{
-					xelm2.Add(xelm1);
+					gdmlInfoElement.Add(overridesElement);
 				}
 			}
-			foreach (var element in xelm1.Elements())
+			foreach (var element in overridesElement.Elements())
 			{
 				var name = element.Name.LocalName + "#" + element.Attribute("nodeName")?.Value + "#" + element.Attribute("propertyName")?.Value;
 				// A transformation's new value is a child element, so its entry is kept as the
@@ -486,7 +486,7 @@ namespace gdml.IO
 				mergeMap[name] = element.Name.LocalName == "tv" ? element.ToString() : element.Attribute("newValue")?.Value;
 			}
 			// The element is emptied and then rebuilt from the merged map below.
-			xelm1.RemoveAll();
+			overridesElement.RemoveAll();
 
 			Overrides gdmlInfoOverrides = GDML.Content.GdmlInfo.MachineInfo.Overrides;
 			if (gdmlInfoOverrides == null)
@@ -591,11 +591,11 @@ namespace gdml.IO
 												, new XAttribute("nodeName", nodeName)
 												, new XAttribute("propertyName", propertyName));
 
-											XElement nodeNodeValue;
-											nodeValue.Add(nodeNodeValue = new XElement("newValue"));
+											XElement newValueElement;
+											nodeValue.Add(newValueElement = new XElement("newValue"));
 											if (newValue != null)
 											{
-												FillElement(nodeNodeValue, newValue);
+												FillElement(newValueElement, newValue);
 											}
 											mergeMap[mapKey] = nodeValue.ToString();
 										}
@@ -638,11 +638,11 @@ namespace gdml.IO
 				if(changeType == "tv")
 				{
 					XElement valueElement = XElement.Parse(mapValue);					
-					xelm1.Add(valueElement);
+					overridesElement.Add(valueElement);
 				}
 				else
 				{
-					xelm1.Add(new XElement(changeType
+					overridesElement.Add(new XElement(changeType
 						, new XAttribute("nodeName", objName)								   
 						, new XAttribute("propertyName", property)
 						, new XAttribute("newValue", mapValue)));
