@@ -437,10 +437,10 @@ namespace gdml.IO
 			var originalPropertyChanges = overrides.PropertyChanges.ToArray();
 			overrides.PropertyChanges.Clear();
 
-			FindByName f = new FindByName();
-			if(f.Apply(machine, "alwaysEditable", true, true, true)) {		// returns alwaysEditable properties on nodes
-				foreach(__Node n in f.FoundNodes) {
-					string fnn = n.FullNodeName;
+			FindByName findEditable = new FindByName();
+			if(findEditable.Apply(machine, "alwaysEditable", true, true, true)) {		// returns alwaysEditable properties on nodes
+				foreach(__Node n in findEditable.FoundNodes) {
+					string fullNodeName = n.FullNodeName;
 					Type type = n.GetType();
 
 					foreach(string propertyName in n.AlwaysEditable) {
@@ -458,42 +458,42 @@ namespace gdml.IO
 						switch(pi.GetValue(n)) {
 							case double dblVal:
 								overrides.PropertyChanges.Add(new DoublePropertyChange {
-									NodeName = fnn,
+									NodeName = fullNodeName,
 									PropertyName = propertyName,
 									Value = dblVal, OriginalValue = dblVal
 								});
 								break;
 							case int intVal:
 								overrides.PropertyChanges.Add(new IntPropertyChange {
-									NodeName = fnn,
+									NodeName = fullNodeName,
 									PropertyName = propertyName,
 									Value = intVal, OriginalValue = intVal
 								});
 								break;
 							case SVector3 vecVal:
 								overrides.PropertyChanges.Add(new VectorPropertyChange {
-									NodeName = fnn,
+									NodeName = fullNodeName,
 									PropertyName = propertyName,
 									Value = vecVal, OriginalValue = vecVal
 								});
 								break;
 							case bool boolVal:
 								overrides.PropertyChanges.Add(new BoolPropertyChange {
-									NodeName = fnn,
+									NodeName = fullNodeName,
 									PropertyName = propertyName,
 									Value = boolVal, OriginalValue = boolVal
 								});
 								break;
 							case gdml.Nodes.V01_00.Transformation transfVal:
 								overrides.PropertyChanges.Add(new TransformationPropertyChange {
-									NodeName = fnn,
+									NodeName = fullNodeName,
 									PropertyName = propertyName,
 									Transformation = transfVal, OriginalTransformation = transfVal
 								});
 								break;
 							default:
 								if(pi.PropertyType == typeof(gdml.Nodes.V01_00.Transformation)) {
-									overrides.PropertyChanges.Add(new TransformationPropertyChange {NodeName = fnn, PropertyName = propertyName, Transformation = null});
+									overrides.PropertyChanges.Add(new TransformationPropertyChange {NodeName = fullNodeName, PropertyName = propertyName, Transformation = null});
 								}
 								break;
 						}
@@ -501,24 +501,24 @@ namespace gdml.IO
 				}
 			}
 
-			var f2 = new Find<__Node>();
+			var findNode = new Find<__Node>();
 			// reassign override values (it may NOT auto-assign right after loading from GDML file but before ApplyOverrides gets called)
-			foreach(_PropertyChange pc1 in originalPropertyChanges) {
-				if(f2.Apply(machine, "name", pc1.NodeName, false)) {
+			foreach(_PropertyChange savedChange in originalPropertyChanges) {
+				if(findNode.Apply(machine, "name", savedChange.NodeName, false)) {
 					// If the rebuilt list holds a change for the same node and property, that
 					// value replaces the one from the file. The node is then set and flagged with
 					// EncryptionOverride.
-					var pc2 = overrides.PropertyChanges.FirstOrDefault(pc => pc.NodeName == pc1.FullNodeName && pc.PropertyName == pc1.PropertyName);
+					var rebuiltChange = overrides.PropertyChanges.FirstOrDefault(pc => pc.NodeName == savedChange.FullNodeName && pc.PropertyName == savedChange.PropertyName);
 					// property change that actually was overriden
-					if(pc2 != null)
-						pc1.ValueAsObject = pc2.ValueAsObject;
+					if(rebuiltChange != null)
+						savedChange.ValueAsObject = rebuiltChange.ValueAsObject;
 
-					string name = pc1.PropertyName;
+					string name = savedChange.PropertyName;
 
-					SetValue(f2.FoundNode, name, pc1.ValueAsObject);
+					SetValue(findNode.FoundNode, name, savedChange.ValueAsObject);
 					// A change to Technology is mirrored onto settingtype with the same value.
-					if(name == "Technology") SetValue(f2.FoundNode, "settingtype", pc1.ValueAsObject);
-					f2.FoundNode.EncryptionOverride = true;
+					if(name == "Technology") SetValue(findNode.FoundNode, "settingtype", savedChange.ValueAsObject);
+					findNode.FoundNode.EncryptionOverride = true;
 				}
 			}
 		}
@@ -647,18 +647,18 @@ namespace gdml.IO
 				saver.SaveToStream(output);
 			}
 			else {
-				var out1 = new ZipOutputStream(output);
+				var zipStream = new ZipOutputStream(output);
 				
 				// add each content file representing machine or module
 				foreach(string fn in dict.Keys) {
 					var saver = new GdmlSaver(dict[fn]);
 					ZipEntry entry = new ZipEntry(fn);
-					out1.PutNextEntry(entry);
-					saver.SaveToStream(out1);
+					zipStream.PutNextEntry(entry);
+					saver.SaveToStream(zipStream);
 				}
 
-				if(dict.Count > 0) out1.CloseEntry();
-				out1.Close();
+				if(dict.Count > 0) zipStream.CloseEntry();
+				zipStream.Close();
 			}
 		}
 
