@@ -12,7 +12,7 @@ namespace gdml.Design
 	{
 		static readonly Type t = typeof(ENUM);
 		static readonly bool flags = typeof(ENUM).GetCustomAttributes(typeof(FlagsAttribute), false).Length != 0;
-		object tempValue;
+		object currentObject;
 		Selector selector;
 
 		public LocalizedEnumEditor() { }
@@ -54,16 +54,16 @@ namespace gdml.Design
 		protected override void FillTreeWithData(Selector selector, ITypeDescriptorContext context, IServiceProvider provider)
 		{
 			base.FillTreeWithData(selector, context, provider);
-			tempValue = context.PropertyDescriptor.GetValue(context.Instance);
+			currentObject = context.PropertyDescriptor.GetValue(context.Instance);
 			ulong currentvalue;
 			// No value counts as 0, so no box starts checked.
-			if (tempValue == null)
+			if (currentObject == null)
 			{
 				currentvalue = 0;
 			}
 			else
 			{
-				currentvalue = ((IConvertible)tempValue).ToUInt64(System.Globalization.CultureInfo.InvariantCulture);
+				currentvalue = ((IConvertible)currentObject).ToUInt64(System.Globalization.CultureInfo.InvariantCulture);
 			}
 			// Labels use the enum's own converter, and only the first such attribute is read, so
 			// the list matches the grid text.
@@ -75,7 +75,7 @@ namespace gdml.Design
 			}
 			foreach (ENUM val in Enum.GetValues(t))
 			{
-				var value1 = ((IConvertible)val).ToUInt64(System.Globalization.CultureInfo.InvariantCulture);
+				var memberBits = ((IConvertible)val).ToUInt64(System.Globalization.CultureInfo.InvariantCulture);
 				SelectorNode node;
 				if (Flags)
 				{
@@ -84,7 +84,7 @@ namespace gdml.Design
 					// 0x6 and 0 are skipped.
 					for (ulong mask = 0x8000000000000000UL; mask > 0; mask >>= 1)
 					{
-						if ((value1 & mask) > 0)
+						if ((memberBits & mask) > 0)
 							setBits++;
 					}
 					if (setBits != 1)
@@ -93,10 +93,10 @@ namespace gdml.Design
 				node = selector.AddNode(converter.ConvertToString(val), val);
 				// The bit is stored in Tag so EditValue can rebuild the value from the checked
 				// boxes.
-				node.Tag = value1;
+				node.Tag = memberBits;
 				if (Flags)
 				{
-					node.Checked = (currentvalue & value1) != 0;
+					node.Checked = (currentvalue & memberBits) != 0;
 				}
 			}
 		}
@@ -108,18 +108,18 @@ namespace gdml.Design
 			value = base.EditValue(context, provider, value);
 			if (Flags && selector != null)
 			{
-				ulong someval = 0;
+				ulong checkedBits = 0;
 				foreach (TreeNode selectedNode in selector.Nodes)
 				{
-					ulong tempV = 0;
-					if (selectedNode.Tag is ulong) tempV = (ulong)selectedNode.Tag;
+					ulong bit = 0;
+					if (selectedNode.Tag is ulong) bit = (ulong)selectedNode.Tag;
 					if (selectedNode.Checked)
 					{
-						someval |= tempV;
+						checkedBits |= bit;
 					}
 				}
 				// No checked boxes gives the enum's 0, not null.
-				return Enum.ToObject(t, someval);
+				return Enum.ToObject(t, checkedBits);
 			}
 			return value;
 		}

@@ -13,9 +13,9 @@ namespace gdml.Design
 		{
 			// The colour is set on a clone, so the incoming material object itself is never
 			// modified here.
-			var aa = (value as ICloneable).Clone() as IMaterial;
-			aa.Color = (System.Drawing.Color)base.EditValue(context, provider, aa.Color);
-			return aa;
+			var material = (value as ICloneable).Clone() as IMaterial;
+			material.Color = (System.Drawing.Color)base.EditValue(context, provider, material.Color);
+			return material;
 		}
 		public override void PaintValue(System.Drawing.Design.PaintValueEventArgs e)
 		{

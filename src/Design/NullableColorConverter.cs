@@ -72,11 +72,11 @@ namespace gdml.Design
 				// and text "note" give "A1 - note".
 				if (typeof(Nodes.V01_00.Annotation).IsInstanceOfType(value))
 				{
-					var a = value as Nodes.V01_00.Annotation;
-					if (string.IsNullOrEmpty(a.Text))
-						return a.AnnotationName;
+					var annotation = value as Nodes.V01_00.Annotation;
+					if (string.IsNullOrEmpty(annotation.Text))
+						return annotation.AnnotationName;
 					else
-						return a.AnnotationName + " - " + a.Text;
+						return annotation.AnnotationName + " - " + annotation.Text;
 				}
 			}
 			return base.ConvertTo(context, culture, value, destinationType);
