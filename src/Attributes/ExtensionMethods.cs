@@ -52,25 +52,25 @@ namespace gdml.Attributes
 
 			if (targetType.IsGenericType)
 			{
-				Type tests = targetType.GetGenericTypeDefinition();
-				if (tests == typeof(System.Nullable<>))
+				Type genericDefinition = targetType.GetGenericTypeDefinition();
+				if (genericDefinition == typeof(System.Nullable<>))
 				{
-					System.Type temp = targetType.GetGenericArguments()[0];
+					System.Type underlyingType = targetType.GetGenericArguments()[0];
 					// An empty or null string becomes a null Nullable, not a parse error.
 					if (string.IsNullOrEmpty(str))
 						return null;
 
-					return FromXml(str, temp);
+					return FromXml(str, underlyingType);
 				}
 
-				if (tests == typeof(System.Collections.ObjectModel.ObservableCollection<>))
+				if (genericDefinition == typeof(System.Collections.ObjectModel.ObservableCollection<>))
 				{
-					System.Type temp = targetType.GetGenericArguments()[0];
+					System.Type itemType = targetType.GetGenericArguments()[0];
 					System.Collections.IList list = Activator.CreateInstance(targetType) as System.Collections.IList;
 					// Elements are space separated; an empty string yields an empty collection.
 					foreach (string value in str.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 					{
-						list.Add(FromXml(value, temp));
+						list.Add(FromXml(value, itemType));
 					}
 					return list;
 				}
@@ -81,14 +81,14 @@ namespace gdml.Attributes
 
 			if (targetType.IsArray)
 			{
-				Type temp = targetType.GetElementType();
+				Type elementType = targetType.GetElementType();
 				// Array elements are wrapped in braces, so "{1 2}{3 4}" gives two elements, "1 2"
 				// and "3 4".
 				string[] strings = str.Split("{}".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-				Array array = Array.CreateInstance(temp, strings.Length);
+				Array array = Array.CreateInstance(elementType, strings.Length);
 				for (int i = 0; i < strings.Length; ++i)
 				{
-					array.SetValue(FromXml(strings[i], temp), i);
+					array.SetValue(FromXml(strings[i], elementType), i);
 				}
 				return array;
 			}
@@ -156,15 +156,15 @@ namespace gdml.Attributes
 
 			if (typeof(Array).IsInstanceOfType(obj))
 			{
-				var temp = new List<string>();
+				var items = new List<string>();
 				foreach (var item in obj as Array)
 				{
-					temp.Add("{" + item.ToXml() + "}");
+					items.Add("{" + item.ToXml() + "}");
 				}
 
 				// Each array element is wrapped in the braces that FromXml splits arrays on, so
 				// {1, 2} becomes "{1}{2}".
-				return String.Join(String.Empty, temp.ToArray());
+				return String.Join(String.Empty, items.ToArray());
 			}
 			else if (obj.GetType().IsGenericType && obj.GetType().GetGenericTypeDefinition() == typeof(ObservableCollection<>))
 			{
@@ -188,7 +188,7 @@ namespace gdml.Attributes
 				if (isFlagAble)
 				{
 					uint value = Convert.ToUInt32(obj);
-					List<string> temp = new List<string>();
+					List<string> names = new List<string>();
 					foreach (var item in Enum.GetValues(obj.GetType()))
 					{
 						uint currentValue = Convert.ToUInt32(item);
@@ -197,10 +197,10 @@ namespace gdml.Attributes
 						// bits.
 						if ((currentValue != 0) && ((value & currentValue) == currentValue))
 						{
-							temp.Add(Enum.GetName(obj.GetType(), item));
+							names.Add(Enum.GetName(obj.GetType(), item));
 						}
 					}
-					return String.Join(" ", temp.ToArray());
+					return String.Join(" ", names.ToArray());
 				}
 			}
 			if (mi != null)
