@@ -34,11 +34,8 @@ namespace gdml.Nodes.V01_00
 		public override void VisitChildren(VisitorBase v)
 		{
 			base.VisitChildren(v);
-			CollisionSolid cCollisionSolid = collisionSolid;
-			if (cCollisionSolid == null) {}
-			else {
-				cCollisionSolid.Accept(v);
-				}
+			if (collisionSolid != null)
+				collisionSolid.Accept(v);
 		}
 		public CollisionSolid CollisionSolid {
 			get { return collisionSolid; }
