@@ -53,7 +53,7 @@ namespace gdml.Nodes.V01_00
     {
       base.VisitChildren(v);
       this.toolData?.Accept(v);
-      foreach (IAccepting mounting in this.mountings)
+      foreach (Mounting mounting in this.mountings)
         mounting.Accept(v);
     }
 

@@ -78,7 +78,7 @@ namespace gdml.Nodes.V01_00
 
             foreach (_Component component in this.components)
             {
-                ((IAccepting)component).Accept(v);
+                component.Accept(v);
             }
         }
 

@@ -97,9 +97,9 @@ namespace gdml.Nodes.V01_00
 		{
 			base.VisitChildren(v);
 
-			// Annotations are visited through IAccepting, after the base children.
+			// Annotations are visited after the base children.
 			foreach (Annotation a in this.annotations)
-				((IAccepting)a).Accept(v);
+				a.Accept(v);
 		}
 
 		#endregion

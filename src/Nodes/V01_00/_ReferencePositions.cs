@@ -77,7 +77,7 @@ namespace gdml.Nodes.V01_00
 
             foreach (KinematicsDefinition definition in this.kinematicsDefinition)
             {
-                ((IAccepting)definition).Accept(v);
+                definition.Accept(v);
             }
         }
 

@@ -87,8 +87,8 @@ namespace gdml.Nodes.V01_00
             // Base children first, then geometry, then transformation; null members are skipped by
             // the null-conditional calls.
             base.VisitChildren(v);
-            (this.geometry as IAccepting)?.Accept(v);
-            (this.transformation as IAccepting)?.Accept(v);
+            this.geometry?.Accept(v);
+            this.transformation?.Accept(v);
         }
 
         #endregion Methods

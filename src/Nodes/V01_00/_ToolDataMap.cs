@@ -62,7 +62,7 @@ namespace gdml.Nodes.V01_00
 
             foreach (CtrlTool1 tool in this.tools)
             {
-                ((IAccepting)tool).Accept(v);
+                tool.Accept(v);
             }
         }
 
