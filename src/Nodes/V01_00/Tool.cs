@@ -33,8 +33,8 @@ namespace gdml.Nodes.V01_00
       Tool tool = base.Clone() as Tool;
       // ToolData is required (1..1), so it is always cloned and never shared with the source tool.
       tool.ToolData = __Node.AlwaysClone<ToolData>(this.toolData);
-      tool.Mountings = new ObservableCollection<Mounting>((IEnumerable<Mounting>) __Node.ListClone<Mounting>(this.mountings));
-      return (object) tool;
+      tool.Mountings = new ObservableCollection<Mounting>(__Node.ListClone<Mounting>(this.mountings));
+      return tool;
     }
 
     public override GdmlVersion GdmlVersion => GdmlVersion.V01_00;
@@ -83,7 +83,7 @@ namespace gdml.Nodes.V01_00
           return true;
         }
       }
-      text = (string) null;
+      text = null;
       return false;
     }
   }
