@@ -21,7 +21,7 @@ namespace gdml.Nodes.V01_00
         /// <para> This element is used to structure the components within the G-CODE simulation.</para>
         /// <para><c>XSD Path: Tools/ToolData/ToolMap/Components/Component</c></para>
         /// </summary>
-        [GDMLElement(0, 0XFFFFFFFFu)]
+        [GDMLElement(0, uint.MaxValue)]
         private ObservableCollection<_Component> components;
 
         #endregion Fields

@@ -23,7 +23,7 @@ namespace gdml.Nodes.V01_00
         /// <see cref="gdml.Nodes.V01_00.TransformationType.Translation"/>. <c>XSD-Path:
         /// GDML/Assembly/ReferencePositions</c></para>
         /// </summary>
-        [GDMLElement(0, 0xFFFFFFFFu)]
+        [GDMLElement(0, uint.MaxValue)]
         private ObservableCollection<KinematicsDefinition> kinematicsDefinition;
 
         #endregion Fields

@@ -17,7 +17,7 @@ namespace gdml.Nodes.V01_00
         /// <para> This collection is used to store the Tool information for the Visual machine model. </para>
         /// <para><c>XSD Path: Tools/ToolData/ToolMap</c></para>
         /// </summary>
-        [GDMLElement(0, 0XFFFFFFFFu)]
+        [GDMLElement(0, uint.MaxValue)]
         private ObservableCollection<CtrlTool1> tools;
 
         #endregion Fields
