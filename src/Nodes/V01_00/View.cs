@@ -157,7 +157,7 @@ namespace gdml.Nodes.V01_00
             if ( zoom <= 0.0 ) throw new ArgumentException();
 
             // current tan(x/2) related to applied SimNC-default tan(45°/2)
-            double tanRel = Math.Tan( 45.0 / 2.0 * _rad ) / ( zoom ?? 1.0 );
+            double tanRel = Math.Tan( defaultFov / 2.0 * _rad ) / ( zoom ?? defaultZoom );
 
             // and hence the current fov angle
             double fov = 2.0 * Math.Atan(tanRel) * _deg;
