@@ -118,7 +118,7 @@ namespace gdml.Nodes.V01_00
             get
             {
                 // An unset zoom reads as 1.0, the same value the conversion assumes.
-                if (zoom.HasValue == false) return defaultZoom;
+                if (!zoom.HasValue) return defaultZoom;
                 return zoom.Value;
             }
 
@@ -137,7 +137,7 @@ namespace gdml.Nodes.V01_00
             get 
             { 
                 // A missing field of view is derived from zoom and cached on first read.
-                if ( fieldOfView.HasValue == false) 
+                if ( !fieldOfView.HasValue) 
                     fieldOfView = ConvertZoomToFieldOfViewAngle();
                 return fieldOfView.Value; 
             }

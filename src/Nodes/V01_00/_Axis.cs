@@ -518,7 +518,7 @@ namespace gdml.Nodes.V01_00
 		{
 			get
 			{
-				if (this.usePositions == false)
+				if (!this.usePositions)
 					return null;
 
 				// The cached array itself is returned and is reused until a relevant setter runs
