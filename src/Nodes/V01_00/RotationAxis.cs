@@ -34,7 +34,7 @@ namespace gdml.Nodes.V01_00
 		private SVector3 rotCenter;
 		[GDMLAttribute(false)]
 		private bool useSpindle;
-		[GDMLAttribute((int)5000)]
+		[GDMLAttribute(5000)]
 		private int maxRPM;
 		[GDMLAttribute((double)1)]
 		private double ratioRPM;
