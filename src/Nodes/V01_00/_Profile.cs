@@ -51,24 +51,24 @@ namespace gdml.Nodes.V01_00
 		/// </returns>
 		public override object Clone()
 		{
-			_Profile prfrm = base.Clone() as _Profile;
+			_Profile clone = base.Clone() as _Profile;
 
-			prfrm.startPoint = this.startPoint;
+			clone.startPoint = this.startPoint;
 			// Elements are cloned into a new collection, so the clone's segment list is
 			// independent of this one.
-			prfrm.Elements = new ObservableCollection<_ProfileElement>(ListClone(this.elements));
+			clone.Elements = new ObservableCollection<_ProfileElement>(ListClone(this.elements));
 
-			return prfrm;
+			return clone;
 		}
 
 		internal override void FillMembersFrom(__Node node, GdmlVersion useVersion)
 		{
 			// node must be a _Profile. Its segments are converted to useVersion before the base
 			// members are filled.
-			_Profile prfrm = node as _Profile;
+			_Profile source = node as _Profile;
 
-			this.startPoint = prfrm.startPoint;
-			this.Elements = ConvertAbstractList<_ProfileElement>(useVersion, prfrm.Elements);
+			this.startPoint = source.startPoint;
+			this.Elements = ConvertAbstractList<_ProfileElement>(useVersion, source.Elements);
 
 			base.FillMembersFrom(node, useVersion);
 		}
