@@ -17,9 +17,6 @@ namespace gdml.Nodes.V01_00
     /// A list of technology items together with a technology kind, which defaults to milling.
     /// </summary>
     [Serializable]
-    /// <summary>
-    /// Provides a list of tool data. ( drill diameter, feed rate, etc.)
-    /// </summary>
     public class TechnologyData
         : __Node
     {
