@@ -120,13 +120,13 @@ namespace gdml.Nodes.V01_00
         /// the type of the component that we are looking for and it must derive from
         /// <see cref="_Component"/>.
         /// </summary>
-        /// <typeparam name="ComponentType"></typeparam>
+        /// <typeparam name="TComponent"></typeparam>
         /// <param name="componentName"></param>
         /// <param name="component"></param>
         /// <returns></returns>
-        public bool TryGetComponentByName<ComponentType>(string componentName, out ComponentType component) where ComponentType : _Component
+        public bool TryGetComponentByName<TComponent>(string componentName, out TComponent component) where TComponent : _Component
         {
-            // A component whose name matches but whose type is not ComponentType is skipped and
+            // A component whose name matches but whose type is not TComponent is skipped and
             // the scan goes on, so a later entry with the same name and the right type can still
             // be returned.
             foreach (_Component comp in this.components)
@@ -135,9 +135,9 @@ namespace gdml.Nodes.V01_00
                 // whose ComponentName is null.
                 if (comp.ComponentName == componentName)
                 {
-                    if (comp is ComponentType)
+                    if (comp is TComponent)
                     {
-                        component = comp as ComponentType;
+                        component = comp as TComponent;
                         return true;
                     }
                 }
@@ -175,19 +175,19 @@ namespace gdml.Nodes.V01_00
         /// the type of the component that we are looking for and it must derive from
         /// <see cref="_Component"/>.
         /// </summary>
-        /// <typeparam name="ComponentType"></typeparam>
-        /// <param name="componentName"></param>
+        /// <typeparam name="TComponent"></typeparam>
+        /// <param name="nodeName"></param>
         /// <param name="component"></param>
         /// <returns></returns>
-        public bool TryGetComponentByNodeName<ComponentType>(string nodeName, out ComponentType component) where ComponentType : _Component
+        public bool TryGetComponentByNodeName<TComponent>(string nodeName, out TComponent component) where TComponent : _Component
         {
             foreach (_Component comp in this.components)
             {
                 if (comp.NodeName == nodeName)
                 {
-                    if (comp is ComponentType)
+                    if (comp is TComponent)
                     {
-                        component = comp as ComponentType;
+                        component = comp as TComponent;
                         return true;
                     }
                 }
@@ -203,11 +203,11 @@ namespace gdml.Nodes.V01_00
         /// If no component is found, the <paramref name="foundComponents"/> collection will only be empty but not be null.<br />
         /// Returns true if at least one component was found.
         /// </summary>
-        /// <typeparam name="ComponentType"></typeparam>
+        /// <typeparam name="TComponent"></typeparam>
         /// <param name="nodeName"></param>
         /// <param name="foundComponents"></param>
         /// <returns></returns>
-        public bool TryGetComponentByNodeNameSuffix<ComponentType>(string nodeName, ICollection<ComponentType> foundComponents) where ComponentType : class
+        public bool TryGetComponentByNodeNameSuffix<TComponent>(string nodeName, ICollection<TComponent> foundComponents) where TComponent : class
         {
             // Cleared first so the result reflects only this call, even when the caller reuses the
             // collection.
@@ -221,9 +221,9 @@ namespace gdml.Nodes.V01_00
                 {
                     // regex detected
                     string pattern = comp.NodeName.Replace("\\*", "[*]").Replace("\\", ".*");
-                    if (Regex.IsMatch(nodeName, pattern) && comp is ComponentType)
+                    if (Regex.IsMatch(nodeName, pattern) && comp is TComponent)
                     {
-                        foundComponents.Add(comp as ComponentType);
+                        foundComponents.Add(comp as TComponent);
                     }
                     // Pattern components never fall through to the suffix test, even when their
                     // pattern does not match.
@@ -232,9 +232,9 @@ namespace gdml.Nodes.V01_00
 
                 // Plain names match as a suffix: NodeName "Tool" matches "Spindle_Tool". nodeName
                 // must not be null, since both this test and Regex.IsMatch throw on it.
-                if (comp.NodeName != null && nodeName.EndsWith(comp.NodeName) && comp is ComponentType)
+                if (comp.NodeName != null && nodeName.EndsWith(comp.NodeName) && comp is TComponent)
                 {
-                    foundComponents.Add(comp as ComponentType);
+                    foundComponents.Add(comp as TComponent);
                 }
             }
             return foundComponents.Count > 0;
@@ -244,7 +244,7 @@ namespace gdml.Nodes.V01_00
         /// Checks if a given name is used as <see cref="NodeName"/> in this
         /// <see cref="_ComponentMap"/>.
         /// </summary>
-        /// <param name="componentName">The name which might be a valid <see cref="NodeName"/> within this <see cref="_ComponentMap"/>.</param>
+        /// <param name="nodeName">The name which might be a valid <see cref="NodeName"/> within this <see cref="_ComponentMap"/>.</param>
         /// <returns>True if the name exists as <see cref="NodeName"/> otherwise False.</returns>
         public bool NodeNameExists(string nodeName)
         {
