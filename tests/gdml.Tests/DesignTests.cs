@@ -10,7 +10,7 @@ using Xunit;
 namespace gdml.Tests
 {
 	/// <summary>
-	/// J14: nodes in a PropertyGrid: the converters' text, and values read and edited through the
+	/// Nodes in a PropertyGrid: the converters' text, and values read and edited through the
 	/// grid's descriptors. Localized labels stop at the hidden resources.
 	/// </summary>
 	[Collection("WinForms")]

@@ -10,7 +10,7 @@ using Xunit;
 namespace gdml.Tests
 {
 	/// <summary>
-	/// J8: documents found and parsed on disk as plain files, packed files and zip entries,
+	/// Documents found and parsed on disk as plain files, packed files and zip entries,
 	/// given by absolute paths.
 	/// </summary>
 	public class DocumentFileTests : IDisposable

@@ -9,7 +9,7 @@ using Xunit;
 namespace gdml.Tests
 {
 	/// <summary>
-	/// J12: STL and face-mesh files, and meshes, go into a FaceMesh node's packed data through the
+	/// STL and face-mesh files, and meshes, go into a FaceMesh node's packed data through the
 	/// SimNCCoreApi stand-in.
 	/// </summary>
 	public class FaceMeshTests : IDisposable

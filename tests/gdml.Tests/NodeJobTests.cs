@@ -13,7 +13,7 @@ using V02 = gdml.Nodes.V02_00;
 namespace gdml.Tests
 {
 	/// <summary>
-	/// J4 find, J5 read, J6 write, J7 convert and J10 apply a configuration, on the nodes below a
+	/// Find, read, write, convert and apply a configuration, on the nodes below a
 	/// document root.
 	/// </summary>
 	public class NodeJobTests

@@ -10,7 +10,7 @@ using V02 = gdml.Nodes.V02_00;
 namespace gdml.Tests
 {
 	/// <summary>
-	/// J3: nodes built and edited through their constructors and setters; J9: the document roots.
+	/// Nodes built and edited through their constructors and setters, and the document roots.
 	/// </summary>
 	public class NodeTests
 	{

@@ -9,7 +9,7 @@ using Xunit;
 namespace gdml.Tests
 {
 	/// <summary>
-	/// J11: the macros of the test plugin (tests/TestPlugin, copied beside this assembly) are
+	/// The macros of the test plugin (tests/TestPlugin, copied beside this assembly) are
 	/// collected, and a macro reference is written and read back with its parameters and macro.
 	/// </summary>
 	public class PluginTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace gdml.Tests
 {
 	/// <summary>
-	/// J2: values written as XML text and read back.
+	/// Values written as XML text and read back.
 	/// </summary>
 	public class ValueTextTests
 	{

@@ -12,7 +12,7 @@ using Xunit;
 namespace gdml.Tests
 {
 	/// <summary>
-	/// J13: the 3-D view control in a 400x300 form over a render tree of stand-in nodes: a linear
+	/// The 3-D view control in a 400x300 form over a render tree of stand-in nodes: a linear
 	/// X axis with limits 0..5 carrying the box (0,0,0)..(10,10,10).
 	/// </summary>
 	[Collection("WinForms")]
